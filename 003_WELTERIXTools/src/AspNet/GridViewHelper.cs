@@ -1,0 +1,48 @@
+using WELTERIX.Tools.ValueTypes;
+using System.Web.UI.WebControls;
+
+namespace WELTERIX.Tools.AspNet
+{
+    public static class GridViewHelper
+    {
+        /// <summary>
+        /// This return the grid view row index
+        /// </summary>
+        public static int FindIndexByDataKey(this GridView gv, int key)
+        {
+            for (int i = 0; i < gv.DataKeys.Count; i = i + 1)
+            {
+                if (gv.DataKeys[i].Value.ToString().ToInt() == key)
+                    return i;
+            }
+
+            return -1;
+        }
+
+        public static int FindIndexByDataKey(this GridView gv, string key)
+        {
+            for (int i = 0; i < gv.DataKeys.Count; i = i + 1)
+            {
+                if (gv.DataKeys[i].Value.ToString() == key)
+                    return i;
+            }
+
+            return -1;
+        }
+
+        /// <summary>
+        /// Compares with ==, which is reference equality for object, so boxed values equal in
+        /// content but not the same instance do not match.
+        /// </summary>
+        public static int FindIndexByDataKey(this GridView gv, object key)
+        {
+            for (int i = 0; i < gv.DataKeys.Count; i = i + 1)
+            {
+                if (gv.DataKeys[i].Value == key)
+                    return i;
+            }
+
+            return -1;
+        }
+    }
+}
