@@ -17,4 +17,11 @@ namespace WELTERIX.JA.Logger
         void LogInformation(string Message);
         void LogInformation(string Message, Exception e);
     }
+
+    /// <summary>
+    /// A logger tagged with the type it logs for; it adds nothing to ILogger.
+    /// </summary>
+    public interface ILogger<T> : ILogger
+    {
+    }
 }
