@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 
-using WELTERIX.JA.Definition.Enum;
+using WELTERIX.Definition;
 
 namespace WELTERIX.Tools.ReleaseHelpers
 {

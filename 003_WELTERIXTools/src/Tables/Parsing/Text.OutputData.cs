@@ -1,5 +1,5 @@
 using System;
-using WELTERIX.JA.Definition.Enum.Database;
+using WELTERIX.Definition;
 
 namespace WELTERIX.Tools.Tables.Parsing
 {
