@@ -1,3 +1,4 @@
+using DalleVo.Snmp;
 namespace WELTERIX.SNMP
   {
   /// <summary>

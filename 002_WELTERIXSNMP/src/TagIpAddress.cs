@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using DalleVo.Snmp;
 
 namespace WELTERIX.SNMP
   {

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace WELTERIX.SNMP
+namespace DalleVo.Snmp
   {
   /// <summary>
   /// A Null value.

@@ -150,9 +150,9 @@ namespace DalleVo.JetAdvice.Common
         /// <summary>
         /// Each getter takes a default value, and each type has its own overload of the same name.
         /// </summary>
-        string getValue(string key, string def);
-        int getValue(string key, int def);
-        bool getValue(string key, bool def);
+        string GetValue(string key, string def);
+        int GetValue(string key, int def);
+        bool GetValue(string key, bool def);
         void setValue(string key, string value);
         void setValue(string key, int value);
         void setValue(string key, bool value);

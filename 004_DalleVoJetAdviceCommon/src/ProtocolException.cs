@@ -20,7 +20,7 @@ namespace DalleVo.JetAdvice.Common
             Error = err;
         }
 
-        public ProtocolException(Errors err, Exception inner) : base("ProtocolException")
+        public ProtocolException(Errors err, Exception inner) : base("ProtocolException", inner)
         {
             Error = err;
         }

@@ -116,7 +116,7 @@ namespace DalleVo.JetAdvice.DataCollector
 							Console.WriteLine("Reporting Now:");
 							break;
 					}// End Switch
-					Trace.Information(TraceID.StorageAlertNew, ip, PrintAlert.ToString());
+					Trace.Information(TraceID.AlertWatch_NewAlert, ip, PrintAlert.ToString());
 					Console.WriteLine("========================");
 				}
 			}//End Foreach
@@ -125,13 +125,13 @@ namespace DalleVo.JetAdvice.DataCollector
 			List<PrtAlert> outDated = current.Where(p => (p.Marked < -5)).ToList();
 			foreach (PrtAlert AlertPrint in outDated)
 			{
-				Trace.Information(TraceID.StorageAlertExpired, ip, AlertPrint.ToString());
+				Trace.Information(TraceID.AlertWatch_InactiveAlert, ip, AlertPrint.ToString());
 				Console.WriteLine(ip+": Alert not active anymore: "+AlertPrint);
 				// Only alerts the server was told about get a Delete; delayed or never-reported
 				// ones are dropped silently.
 				if (AlertPrint.HasBeenReported)
 				{
-					Trace.Information(TraceID.StorageAlertRemoved, ip, AlertPrint.ToString());
+					Trace.Information(TraceID.AlertWatch_ReportInactivity, ip, AlertPrint.ToString());
 					Console.WriteLine(ip+": Inform server that this alert is not active anymore");
 					reports.Add(new Report(Report.ReportAction.Delete, AlertPrint));
 				}
@@ -145,7 +145,7 @@ namespace DalleVo.JetAdvice.DataCollector
 				{
 					if (ReportAll)
 					{
-						Trace.Information(TraceID.StorageAlertLow, ip, AlertPrint.ToString());
+						Trace.Information(TraceID.AlertWatch_ReportAlert, ip, AlertPrint.ToString());
 						reports.Add(new Report(Report.ReportAction.Current, AlertPrint));
 					}
 				}
@@ -154,7 +154,7 @@ namespace DalleVo.JetAdvice.DataCollector
 					// Report
 					if (AlertPrint.ReportNow(now))
 					{
-						Trace.Information(TraceID.StorageAlertLow, ip, AlertPrint.ToString());
+						Trace.Information(TraceID.AlertWatch_ReportAlert, ip, AlertPrint.ToString());
 						Console.WriteLine(ip + ": Report this alert " + AlertPrint);
 						reports.Add(new Report(Report.ReportAction.Added, AlertPrint));
 						AlertPrint.HasBeenReported = true;

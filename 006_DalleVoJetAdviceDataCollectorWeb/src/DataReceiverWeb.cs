@@ -1,8 +1,9 @@
 using WELTERIX.JA.DataCollector.Config;
-using EF.Logger.Definition;
+using WELTERIX.JA.Logger;
 using WELTERIX.Tools;
 using DalleVo.JetAdvice.Common;
 using DalleVo.JetAdvice.DataCollector.Web2.ServiceReference1;
+using DataSets = DalleVo.JetAdvice.DataCollector.Web2.ServiceReference1.DataSets;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -105,8 +106,8 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 				switch (err)
 				{
 					case JetAdviceErrorCodes.NoError: break;
-					case JetAdviceErrorCodes.ThreadAbort: throw inner;
-					case JetAdviceErrorCodes.ThreadInterrupted: throw inner;
+					case JetAdviceErrorCodes.ThreadAbortException: throw inner;
+					case JetAdviceErrorCodes.ThreadInterruptException: throw inner;
 					default:
 						tb.Error(trace);
 						throw new JetAdviceException(err, inner);
@@ -123,7 +124,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 		{
 			if (!InternetOk())
 			{
-				NotifyError(JetAdviceErrorCodes.NetworkUnavailable, null);
+				NotifyError(JetAdviceErrorCodes.NoInternetException, null);
 			}
 			try
 			{
@@ -146,31 +147,31 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 			}
 			catch (EndpointNotFoundException e2)
 			{
-				NotifyError(JetAdviceErrorCodes.NoEndpointAvailable, e2);
+				NotifyError(JetAdviceErrorCodes.EndpointNotFoundException, e2);
 			}
 			catch (CommunicationException ce2)
 			{
-				NotifyError(JetAdviceErrorCodes.Communication, ce2);
+				NotifyError(JetAdviceErrorCodes.CommunicationException, ce2);
 			}
 			catch (TimeoutException te2)
 			{
-				NotifyError(JetAdviceErrorCodes.ServerTimeout, te2);
+				NotifyError(JetAdviceErrorCodes.TimeoutException, te2);
 			}
 			catch (System.Threading.ThreadAbortException tae2)
 			{
-				NotifyError(JetAdviceErrorCodes.ThreadAbort, tae2);
+				NotifyError(JetAdviceErrorCodes.ThreadAbortException, tae2);
 			}
 			catch (System.Threading.ThreadInterruptedException tie2)
 			{
-				NotifyError(JetAdviceErrorCodes.ThreadInterrupted, tie2);
+				NotifyError(JetAdviceErrorCodes.ThreadInterruptException, tie2);
 			}
 			catch (UriFormatException u2)
 			{
-				NotifyError(JetAdviceErrorCodes.UriFormatException, u2);
+				NotifyError(JetAdviceErrorCodes.Generic, u2);
 			}
 			catch (Exception e1)
 			{
-				NotifyError(JetAdviceErrorCodes.UriFormatException, e1);
+				NotifyError(JetAdviceErrorCodes.Generic, e1);
 			}
 		}
 		/// <summary>
@@ -427,15 +428,15 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 			{
 				if (ServerException.StartsWith(URN_USERNOTKNOWN))
 				{
-					return new JetAdviceException(JetAdviceErrorCodes.UnknownAccount);
+					return new JetAdviceException(JetAdviceErrorCodes.ServerError_UnknownAccountName);
 				}
 				else if (ServerException.StartsWith(URN_NOCLIENTKNOWN))
 				{
-					return new JetAdviceException(JetAdviceErrorCodes.NoClientAvailable);
+					return new JetAdviceException(JetAdviceErrorCodes.ServerError_NoClientAvailable);
 				}
 				else if (ServerException.Contains(URN_CLIENTNOTACTIVE))
 				{
-					return new JetAdviceException(JetAdviceErrorCodes.ClientNotActivated);
+					return new JetAdviceException(JetAdviceErrorCodes.NotActivate);
 				}
 				else if (ServerException.Contains(URN_UNKNOWNCLIENTCODE))
 				{
@@ -597,12 +598,12 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 
 		public JobRequest GetJobRequest(string clientGUID)
 		{
-			return new JobRequest(GetDataSet("GetJobRequest", clientGUID, DataSets.JobRequest));
+			return new JobRequest(GetDataSet("GetJobRequest", clientGUID, DataSets.Job));
 		}
 
 		public DiscoverRequest GetDiscoverRequest(string clientGUID)
 		{
-			return new DiscoverRequest(GetDataSet("GetDiscoverRequest", clientGUID, DataSets.DiscoverRequest));
+			return new DiscoverRequest(GetDataSet("GetDiscoverRequest", clientGUID, DataSets.Discover));
 		}
 
 		public DeviceStatusRequest GetDeviceStatusRequest(string clientGUID)
@@ -617,32 +618,32 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 
 		public CollectRequest GetCollectRequest(string clientGUID)
 		{
-			return new CollectRequest(GetDataSet("GetCollectRequest", clientGUID, DataSets.CollectRequest));
+			return new CollectRequest(GetDataSet("GetCollectRequest", clientGUID, DataSets.Collect));
 		}
 
 		public HttpCollectRequest GetHttpCollectRequest(string clientGUID)
 		{
-			return new HttpCollectRequest(GetDataSet("GetHttpCollectRequest", clientGUID, DataSets.HttpCollectRequest));
+			return new HttpCollectRequest(GetDataSet("GetHttpCollectRequest", clientGUID, DataSets.HttpCollect));
 		}
 
 		public WatchRequest GetWatchRequest(string clientGUID)
 		{
-			return new WatchRequest(GetDataSet("GetWatchRequest", clientGUID, DataSets.WatchRequest));
+			return new WatchRequest(GetDataSet("GetWatchRequest", clientGUID, DataSets.Watch));
 		}
 
 		public WalkRequest GetWalkRequest(string clientGUID)
 		{
-			return new WalkRequest(GetDataSet("GetWalkRequest", clientGUID, DataSets.WalkRequest));
+			return new WalkRequest(GetDataSet("GetWalkRequest", clientGUID, DataSets.Walk));
 		}
 
 		public MainDB GetMainDB(string clientGUID)
 		{
-			return new MainDB(GetDataSet("GetMainDB", clientGUID, DataSets.MainDB));
+			return new MainDB(GetDataSet("GetMainDB", clientGUID, DataSets.Main));
 		}
 
 		public AlertSetupRequest GetAlertSetupRequest(string clientGUID)
 		{
-			return new AlertSetupRequest(GetDataSet("GetAlertSetupRequest", clientGUID, DataSets.AlertSetupRequest));
+			return new AlertSetupRequest(GetDataSet("GetAlertSetupRequest", clientGUID, DataSets.AlertSetup));
 		}
 
 		/// <summary>
@@ -651,32 +652,32 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 		/// </summary>
 		public void SetWatchReply(string clientGUID, WatchReply reply)
 		{
-			SetDataSet("SetWatchReply", clientGUID, DataSets.WatchRequest, Compressor.ToCompressed(reply));
+			SetDataSet("SetWatchReply", clientGUID, DataSets.Watch, Compressor.ToCompressed(reply));
 		}
 
 		public void SetDiscoverReply(string clientGUID, DiscoverReply reply)
 		{
-			SetDataSet("SetDiscoverReply", clientGUID, DataSets.DiscoverRequest, Compressor.ToCompressed(reply));
+			SetDataSet("SetDiscoverReply", clientGUID, DataSets.Discover, Compressor.ToCompressed(reply));
 		}
 
 		public void SetCollectReply(string clientGUID, CollectReply reply)
 		{
-			SetDataSet("SetCollectReply", clientGUID, DataSets.CollectRequest, Compressor.ToCompressed(reply));
+			SetDataSet("SetCollectReply", clientGUID, DataSets.Collect, Compressor.ToCompressed(reply));
 		}
 
 		public void SetHttpCollectReply(string clientGUID, HttpCollectReply reply)
 		{
-			SetDataSet("SetHttpCollectReply", clientGUID, DataSets.HttpCollectRequest, Compressor.ToCompressed(reply));
+			SetDataSet("SetHttpCollectReply", clientGUID, DataSets.HttpCollect, Compressor.ToCompressed(reply));
 		}
 
 		public void SetWalkReply(string clientGUID, WalkReply reply)
 		{
-			SetDataSet("SetWalkReply", clientGUID, DataSets.WalkRequest, Compressor.ToCompressed(reply));
+			SetDataSet("SetWalkReply", clientGUID, DataSets.Walk, Compressor.ToCompressed(reply));
 		}
 
 		public void SetTrapReply(string clientGUID, TrapReply reply)
 		{
-			SetDataSet("SetTrapReply", clientGUID, DataSets.TrapReply, Compressor.ToCompressed(reply));
+			SetDataSet("SetTrapReply", clientGUID, DataSets.Trap, Compressor.ToCompressed(reply));
 		}
 
 		#endregion dataset
@@ -778,7 +779,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 					if (FastEventUpdate || DateTime.UtcNow - newDT >= eventLogDelay)
 					{
 						eventLogID = newID;
-						t.Information(1, eventLogID);
+						t.Information(eventLogID);
 					}
 				}
 			}
@@ -853,7 +854,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 					10
 					, 3600
 					, 20
-					, TraceID.ID_035_InternetAvailable
+					, TraceID.InternetGoingOnline
 					)
 			{
 
@@ -865,15 +866,15 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 			/// </summary>
 			public bool NotifyError(JetAdviceErrorCodes err, Exception inner)
 			{
-				if (err == JetAdviceErrorCodes.NetworkUnavailable)
+				if (err == JetAdviceErrorCodes.NoInternetException)
 				{
-					Trace(TraceID.ID_036_InternetNotAvailable);
+					Trace(TraceID.InternetGoingOffline);
 					WaitDelay();
 					return true;
 				}
 				else
 				{
-					Trace(TraceID.ID_035_InternetAvailable);
+					Trace(TraceID.InternetGoingOnline);
 					ResetDelay();
 					return false;
 				}
@@ -898,7 +899,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 					1
 					, 3600
 					, 900
-					, TraceID.ID_037_EndpointUp
+					, TraceID.EndpointGoingOnline
 					)
 			{
 
@@ -906,16 +907,16 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 
 			public bool NotifyError(JetAdviceErrorCodes err, Exception inner)
 			{
-				if (err == JetAdviceErrorCodes.NoEndpointAvailable)
+				if (err == JetAdviceErrorCodes.EndpointNotFoundException)
 				{
-					Trace(TraceID.ID_038_EndpointDown);
+					Trace(TraceID.EndpointGoingOffline);
 					endpointStatus = EndpointStatus.Offline;
 					WaitDelay();
 					return true;
 				}
 				else
 				{
-					Trace(TraceID.ID_037_EndpointUp);
+					Trace(TraceID.EndpointGoingOnline);
 					endpointStatus = EndpointStatus.Online;
 					ResetDelay();
 					return false;
@@ -936,7 +937,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 					10
 					, 3600
 					, 900
-					, TraceID.ID_042_Timeout_Not
+					, TraceID.TimeoutLeave
 					)
 			{
 
@@ -944,16 +945,16 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 
 			public bool NotifyError(JetAdviceErrorCodes err, Exception inner)
 			{
-				if (err == JetAdviceErrorCodes.ServerTimeout)
+				if (err == JetAdviceErrorCodes.TimeoutException)
 				{
-					Trace(TraceID.ID_041_Timeout_Start);
+					Trace(TraceID.TimeoutEnter);
 					timeoutStatus = TimeoutStatus.Yes;
 					WaitDelay();
 					return true;
 				}
 				else
 				{
-					Trace(TraceID.ID_042_Timeout_Not);
+					Trace(TraceID.TimeoutLeave);
 					timeoutStatus = TimeoutStatus.No;
 					ResetDelay();
 					return false;
@@ -974,7 +975,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 					10
 					, 3600
 					, 900
-					, TraceID.ID_040_CommNot
+					, TraceID.CommLeave
 					)
 			{
 
@@ -982,16 +983,16 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 
 			public bool NotifyError(JetAdviceErrorCodes err, Exception inner)
 			{
-				if (err == JetAdviceErrorCodes.Communication)
+				if (err == JetAdviceErrorCodes.CommunicationException)
 				{
-					Trace(TraceID.ID_039_CommStart);
+					Trace(TraceID.CommEnter);
 					commStatus = CommStatus.Yes;
 					WaitDelay();
 					return true;
 				}
 				else
 				{
-					Trace(TraceID.ID_040_CommNot);
+					Trace(TraceID.CommLeave);
 					commStatus = CommStatus.No;
 					ResetDelay();
 					return false;
@@ -1006,7 +1007,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 					10
 					, 3600
 					, 900
-					, TraceID.ID_044_ServerOk
+					, TraceID.ServerErrorLeave
 					)
 			{
 
@@ -1016,13 +1017,13 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 			{
 				if (err == JetAdviceErrorCodes.ServerError)
 				{
-					Trace(TraceID.ID_043_ServerErr);
+					Trace(TraceID.ServerErrorEnter);
 					WaitDelay();
 					return true;
 				}
 				else
 				{
-					Trace(TraceID.ID_044_ServerOk);
+					Trace(TraceID.ServerErrorLeave);
 					ResetDelay();
 					return false;
 				}

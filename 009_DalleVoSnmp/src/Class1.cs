@@ -96,22 +96,16 @@ internet.private.enterprises.18334        #  Konica
         }
 
         /// <summary>
-        /// The checks are plain string prefix tests without a trailing dot, so their order matters.
-        /// For example, "1.3.6.1.4.1.2385..." starts with enterprise_23, so it returns NOVELL
-        /// before the Dell test is reached. Likewise "1.3.6.1.4.1.1347" and "1.3.6.1.4.1.1347..."
-        /// start with "1.3.6.1.4.1.1", which is not a constant here, but "1.3.6.1.4.1.11..." would
-        /// match HP for any number that begins with 11. Reordering or adding entries changes which
-        /// vendor wins.
+        /// The checks are plain string prefix tests without a trailing dot, so their order matters:
+        /// Novell (23) comes last, after Samsung (236) and Dell (2385), which start with its
+        /// number. An unlisted number that begins with a listed one, such as 1100 with HP's 11,
+        /// still matches that vendor. Reordering or adding entries changes which vendor wins.
         /// </summary>
         public static ENTERPRISE FindEnterprise(string value)
         {
             if (value.StartsWith(enterprise_hp))
             {
                 return ENTERPRISE.HP; 
-            }
-            if (value.StartsWith(enterprise_novell))
-            {
-                return ENTERPRISE.NOVELL;
             }
             if (value.StartsWith(enterprise_xerox))
             {
@@ -156,6 +150,10 @@ internet.private.enterprises.18334        #  Konica
             if (value.StartsWith(enterprise_2385))
             {
                 return ENTERPRISE.E_2385;
+            }
+            if (value.StartsWith(enterprise_novell))
+            {
+                return ENTERPRISE.NOVELL;
             }
             // Returned when no vendor prefix matches, including for non-enterprise OIDs.
             return ENTERPRISE.UNKNOWN;

@@ -9,7 +9,7 @@ namespace DalleVo.Snmp
 
 	// The snmpmessage tags are implemented in class Tag.cs.
 
-	public class Session : IDisposable, IMibRequester
+	public class Session : IDisposable, IMibRequester, WELTERIX.SNMP.ISessionTrap, WELTERIX.SNMP.ISessionUDP
 	{
 		public int TrapPort { get; set; }
 

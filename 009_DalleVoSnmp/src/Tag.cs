@@ -100,16 +100,13 @@ namespace DalleVo.Snmp
 		}
 		internal void BuildInteger(out int TagNo, out long value)
 		{
-			bool negative = false;
 			TagNo = Data[i++];
 			int payloadLen = BuildPayloadLen();
 			value = 0;
 			if (payloadLen > 0)
 			{
-				// The top bit of the first byte is taken as the sign and the rest as magnitude, so
-				// 0xFF reads as -127, not as two's complement -1.
-				negative = (Data[i] > 127 ? true : false);
-				value = Data[i++] & 127;
+				// Two's complement: the first byte carries the sign, so 0xFF reads as -1.
+				value = (sbyte)Data[i++];
 				payloadLen--;
 			}
 			while (payloadLen > 0)
@@ -117,8 +114,6 @@ namespace DalleVo.Snmp
 				value = (value << 8) + Data[i++];
 				payloadLen--;
 			}
-			if (negative)
-				value = -value;
 		}
 		// Tag 4 is a string, a sequence of characters
 		internal void BuildString(out int TagNo, out string value)
@@ -417,8 +412,8 @@ namespace DalleVo.Snmp
 			{
 				System.Collections.ArrayList al = new System.Collections.ArrayList();
 				// Bytes are taken low first, then written high first. 300 gives 0x01 0x2C; the
-				// loop stops at 0 or -1, so no sign byte is added.
-				for (long t = value; t != 0 && t != -1; t >>= 8)
+				// loop stops once the rest is the sign of the last byte, so 200 gives 0x00 0xC8.
+				for (long t = value; al.Count == 0 || t != (((char)al[al.Count - 1] & 0x80) != 0 ? -1 : 0); t >>= 8)
 					al.Add((char)(t & 0xFF));
 				for (int k = al.Count - 1; k >= 0; k--)
 					Buffer.Append((char)al[k]);

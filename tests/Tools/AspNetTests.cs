@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Web.UI.WebControls;
 using WELTERIX.Tools.AspNet;
 using Xunit;
+using static JetAdvice.Tests.Support.Isolated;
 
 namespace JetAdvice.Tests.Tools
 {
@@ -47,7 +48,9 @@ namespace JetAdvice.Tests.Tools
         }
 
         [Fact]
-        public void GridViewRowIsFoundByDataKey()
+        public void GridViewRowIsFoundByDataKey() => InOwnDomain(GridViewRowIsFoundByDataKeyBody);
+
+        static void GridViewRowIsFoundByDataKeyBody()
         {
             var gv = new GridView { DataKeyNames = new[] { "Id" } };
             gv.DataSource = new List<Item> { new Item { Id = 3 }, new Item { Id = 7 } };

@@ -6,6 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using WELTERIX.Tools.Web;
 using Xunit;
+using static JetAdvice.Tests.Support.Isolated;
 
 namespace JetAdvice.Tests.Tools
 {
@@ -44,7 +45,9 @@ namespace JetAdvice.Tests.Tools
         }
 
         [Fact]
-        public void ContentTypesFollowTheMetadata()
+        public void ContentTypesFollowTheMetadata() => InOwnDomain(ContentTypesFollowTheMetadataBody);
+
+        static void ContentTypesFollowTheMetadataBody()
         {
             Assert.Equal("application/vnd.ms-excel", ContentType_Values.XLS.ToHttpContentTypeString());
             Assert.True(ContentType_Values.PDF.IsBinary());
@@ -62,7 +65,9 @@ namespace JetAdvice.Tests.Tools
         }
 
         [Fact]
-        public void AjaxRequestFromQueryOrHeader()
+        public void AjaxRequestFromQueryOrHeader() => InOwnDomain(AjaxRequestFromQueryOrHeaderBody);
+
+        static void AjaxRequestFromQueryOrHeaderBody()
         {
             Assert.True(new HttpRequest("", "http://127.0.0.1/a.aspx", "X-Requested-With=XMLHttpRequest").IsAjaxRequest());
             Assert.False(new HttpRequest("", "http://127.0.0.1/a.aspx", "").IsAjaxRequest());
@@ -71,7 +76,9 @@ namespace JetAdvice.Tests.Tools
         }
 
         [Fact]
-        public void ClientIpFromForwardedForElseRemoteAddress()
+        public void ClientIpFromForwardedForElseRemoteAddress() => InOwnDomain(ClientIpFromForwardedForElseRemoteAddressBody);
+
+        static void ClientIpFromForwardedForElseRemoteAddressBody()
         {
             Assert.Equal("127.0.0.9", Request("127.0.0.5", "X-Forwarded-For", " 127.0.0.9 , 127.0.0.8").ClientIPString());
             Assert.Equal(System.Net.IPAddress.Parse("127.0.0.5"), Request("127.0.0.5").ClientIPAddress());

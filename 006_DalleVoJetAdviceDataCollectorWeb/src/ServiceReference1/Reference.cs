@@ -56,12 +56,12 @@ namespace DalleVo.JetAdvice.DataCollector.Web2.ServiceReference1 {
         public string clientGUID;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://tempuri.org/", Order=1)]
-        public DalleVo.JetAdvice.Common.DataSets dataset;
+        public DalleVo.JetAdvice.DataCollector.Web2.ServiceReference1.DataSets dataset;
         
         public GetDataSetRequest() {
         }
         
-        public GetDataSetRequest(string clientGUID, DalleVo.JetAdvice.Common.DataSets dataset) {
+        public GetDataSetRequest(string clientGUID, DalleVo.JetAdvice.DataCollector.Web2.ServiceReference1.DataSets dataset) {
             this.clientGUID = clientGUID;
             this.dataset = dataset;
         }

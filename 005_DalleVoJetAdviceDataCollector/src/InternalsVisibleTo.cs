@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// PrtAlertManager and DataStorage are internal; the tests reach them.
+[assembly: InternalsVisibleTo("JetAdvice.Tests")]

@@ -1,0 +1,55 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using DalleVo.JetAdvice.Common;
+using Xunit;
+
+namespace JetAdvice.Tests.Common
+{
+    public class ProtocolTests
+    {
+        static EventLogEntry LastEntry(int eventId, DateTime since)
+        {
+            return new EventLog(JaEventLogTrace.LogName).Entries.Cast<EventLogEntry>()
+                .LastOrDefault(e => e.InstanceId == eventId && e.TimeGenerated >= since.AddSeconds(-1));
+        }
+
+        [Fact]
+        public void JetAdviceExceptionCarriesCodeAndWritesItsEvent()
+        {
+            DateTime start = DateTime.Now;
+            var inner = new InvalidOperationException("x");
+            var e = new JetAdviceException(JetAdviceErrorCodes.ProxyException, inner);
+            Assert.Equal(JetAdviceErrorCodes.ProxyException, e.Error);
+            Assert.Same(inner, e.InnerException);
+            Assert.Null(e.Detail);
+            Assert.Equal("JetAdviceException <<ProxyException>>", e.Message);
+            Assert.Equal("Server down", new JetAdviceException(JetAdviceErrorCodes.ServerError, "Server down").Detail);
+
+            EventLogEntry entry = LastEntry(57, start);
+            Assert.NotNull(entry);
+            Assert.Equal(EventLogEntryType.Error, entry.EntryType);
+            Assert.Equal("Err_ProxyException", entry.Message);
+        }
+
+        [Fact]
+        public void TraceInformationWritesNameAndArguments()
+        {
+            DateTime start = DateTime.Now;
+            new JaEventLogTrace().Information(TraceID.AlertWatch_ReportAlert, "127.0.0.9", "Toner low");
+            EventLogEntry entry = LastEntry(34, start);
+            Assert.Equal(EventLogEntryType.Information, entry.EntryType);
+            Assert.Equal("AlertWatch_ReportAlert: 127.0.0.9, Toner low", entry.Message);
+        }
+
+        [Fact]
+        public void ProtocolExceptionKeepsKindAndInner()
+        {
+            var inner = new TimeoutException();
+            var e = new ProtocolException(ProtocolException.Errors.Generic, inner);
+            Assert.Equal(ProtocolException.Errors.Generic, e.Error);
+            Assert.Equal("ProtocolException", e.Message);
+            Assert.Same(inner, e.InnerException);
+        }
+    }
+}
