@@ -8,10 +8,11 @@ namespace JetAdvice.Tests.Common
 {
     public class ProtocolTests
     {
-        static EventLogEntry LastEntry(int eventId, DateTime since)
+        // other tests write to the same log at the same time: find the entry by its text too
+        static EventLogEntry LastEntry(int eventId, DateTime since, string message)
         {
             return new EventLog(JaEventLogTrace.LogName).Entries.Cast<EventLogEntry>()
-                .LastOrDefault(e => e.InstanceId == eventId && e.TimeGenerated >= since.AddSeconds(-1));
+                .LastOrDefault(e => e.InstanceId == eventId && e.Message == message && e.TimeGenerated >= since.AddSeconds(-1));
         }
 
         [Fact]
@@ -26,10 +27,9 @@ namespace JetAdvice.Tests.Common
             Assert.Equal("JetAdviceException <<ProxyException>>", e.Message);
             Assert.Equal("Server down", new JetAdviceException(JetAdviceErrorCodes.ServerError, "Server down").Detail);
 
-            EventLogEntry entry = LastEntry(57, start);
+            EventLogEntry entry = LastEntry(57, start, "Err_ProxyException");
             Assert.NotNull(entry);
             Assert.Equal(EventLogEntryType.Error, entry.EntryType);
-            Assert.Equal("Err_ProxyException", entry.Message);
         }
 
         [Fact]
@@ -37,9 +37,9 @@ namespace JetAdvice.Tests.Common
         {
             DateTime start = DateTime.Now;
             new JaEventLogTrace().Information(TraceID.AlertWatch_ReportAlert, "127.0.0.9", "Toner low");
-            EventLogEntry entry = LastEntry(34, start);
+            EventLogEntry entry = LastEntry(34, start, "AlertWatch_ReportAlert: 127.0.0.9, Toner low");
+            Assert.NotNull(entry);
             Assert.Equal(EventLogEntryType.Information, entry.EntryType);
-            Assert.Equal("AlertWatch_ReportAlert: 127.0.0.9, Toner low", entry.Message);
         }
 
         [Fact]
