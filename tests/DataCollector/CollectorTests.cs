@@ -16,6 +16,8 @@ namespace JetAdvice.Tests.DataCollector
 {
     public class DiscoverTests
     {
+        public DiscoverTests() { EndOfRun.WaitForCollectors(); }
+
         [Fact]
         public void DCDiscover_RangeJob_ReportsAnsweringAgentsWithTheirDiscoverOids()
         {
@@ -43,6 +45,8 @@ namespace JetAdvice.Tests.DataCollector
 
     public class WatchTests
     {
+        public WatchTests() { EndOfRun.WaitForCollectors(); }
+
         static ConcurrentDictionary<string, BlockingCollection<WatchJobResult>> Collect(DCWatcher dc)
         {
             var byIp = new ConcurrentDictionary<string, BlockingCollection<WatchJobResult>>();
@@ -78,8 +82,9 @@ namespace JetAdvice.Tests.DataCollector
             using (var dc = new DCWatcher(new AlertFilterFactory()))
             {
                 var reports = Collect(dc);
+                // the data are swapped right after a report: the next scan is at least 2 s away
                 var walk = new WatcherJob(new WatchKey("127.0.0.24", "public", Levels))
-                { RunOnce = true, WatchTimeout = TimeSpan.FromMilliseconds(500), WatchInterval = TimeSpan.FromSeconds(1) };
+                { RunOnce = true, WatchTimeout = TimeSpan.FromMilliseconds(500), WatchInterval = TimeSpan.FromSeconds(3) };
                 var silent = new WatcherJob(new WatchKey("127.0.0.25", "public", Levels))
                 { RemoveIfEmpty = true, WatchTimeout = TimeSpan.FromMilliseconds(500), WatchInterval = TimeSpan.FromSeconds(1) };
                 dc.AddJob(walk);
@@ -144,6 +149,8 @@ namespace JetAdvice.Tests.DataCollector
 
     public class TrapTests
     {
+        public TrapTests() { EndOfRun.WaitForCollectors(); }
+
         [Fact]
         public void DCTrapper_TrapsComeOutAsOneTrapReply()
         {

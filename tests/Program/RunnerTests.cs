@@ -65,6 +65,7 @@ namespace JetAdvice.Tests.Program
 		public RunnerTests(StandIns s)
 		{
 			this.s = s;
+			EndOfRun.WaitForCollectors();
 			settingsFile = Settings("Program");
 			foreach (string f in Directory.GetFiles(s.Server.Outbox)) File.Delete(f);
 		}

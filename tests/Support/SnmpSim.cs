@@ -32,11 +32,16 @@ namespace JetAdvice.Tests.Support
             WaitUntilAnswering(ip, port, community);
         }
 
-        /// <summary>Replaces the served data; snmpsimd re-indexes a file whose time stamp changed.</summary>
+        /// <summary>
+        /// Replaces the served data in one rename, so a request never meets a half-written file;
+        /// snmpsimd re-indexes a file whose time stamp changed.
+        /// </summary>
         public void Swap(string snmprec)
         {
-            File.WriteAllText(file, snmprec);
-            File.SetLastWriteTime(file, DateTime.Now.AddSeconds(1));
+            string next = Path.GetDirectoryName(file) + ".next";
+            File.WriteAllText(next, snmprec);
+            File.SetLastWriteTime(next, DateTime.Now.AddSeconds(1));
+            File.Replace(next, file, null);
         }
 
         static void WaitUntilAnswering(string ip, int port, string community)
