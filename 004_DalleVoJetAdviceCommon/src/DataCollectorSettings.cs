@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -18,12 +17,6 @@ namespace WELTERIX.JA.DataCollector.Config
         private static readonly object fileLock = new object();
 
         private readonly string FilePath;
-
-        /// <summary>The file DefaultFileName beside the program.</summary>
-        public DataCollectorSettings()
-            : this(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, DefaultFileName))
-        {
-        }
 
         public DataCollectorSettings(string filePath)
         {

@@ -12,10 +12,6 @@ namespace DalleVo.JetAdvice.Common
         public const string LogName = "JetAdvice";
         public const string SourceName = "JetAdvice DataCollector";
 
-        public JaEventLogTrace()
-        {
-        }
-
         public void Information(TraceID id, params object[] args)
         {
             Write(EventLogEntryType.Information, id, args);
