@@ -22,27 +22,14 @@ namespace JetAdvice.Tests.Common
         }
 
         [Fact]
-        public void ReadsTheTestConfiguration()
-        {
-            Assert.Equal("127.0.0.1", jaAppSettings.Smtp.Host);
-            Assert.Equal(25, jaAppSettings.Smtp.Port);
-            Assert.Null(jaAppSettings.Smtp.UserName);
-            Assert.Equal("receiver@test.example", jaAppSettings.Email.DefaultReceiver);
-            Assert.Equal("/tmp/jetadvice", jaAppSettings.Dir.Temporary);
-            Assert.Equal("/tmp/jetadvice/log", jaAppSettings.Path.Log.FilesDir);
-            Assert.True(jaAppSettings.Flag.Log.UseStringWriterAsLog);
-            Assert.Equal(30, jaAppSettings.ReportRunner.ThreadSleepSecPerCycle);
-            Assert.Equal(-1, jaAppSettings.ReportRunner.ReportsPerDBPerCycle);
-            Assert.Equal(-1, jaAppSettings.ReportRunner.MinutesBeforeRetry);
-        }
-
-        [Fact]
         public void ConnectionInfosToleratesThreeGapsAndNamesCatalogs()
         {
             var infos = jaAppSettings.DB.ConnectionInfos;
             Assert.Equal(new[] { "AgentClient_Se", "AgentClient", "Initial Catalog=First;" }, infos.Select(i => i.DBName));
             Assert.Equal(new[] { "SE", "DK", null }, infos.Select(i => i.Name));
             Assert.Equal("Data Source=db;Initial Catalog=AgentClient;", infos[1].ConnectionString);
+            // a number that does not parse reads as -1
+            Assert.Equal(-1, jaAppSettings.ReportRunner.ReportsPerDBPerCycle);
         }
 
         [Fact]

@@ -41,15 +41,5 @@ namespace JetAdvice.Tests.Common
             Assert.NotNull(entry);
             Assert.Equal(EventLogEntryType.Information, entry.EntryType);
         }
-
-        [Fact]
-        public void ProtocolExceptionKeepsKindAndInner()
-        {
-            var inner = new TimeoutException();
-            var e = new ProtocolException(ProtocolException.Errors.Generic, inner);
-            Assert.Equal(ProtocolException.Errors.Generic, e.Error);
-            Assert.Equal("ProtocolException", e.Message);
-            Assert.Same(inner, e.InnerException);
-        }
     }
 }

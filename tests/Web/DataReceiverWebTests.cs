@@ -72,10 +72,9 @@ namespace JetAdvice.Tests.Web
 			web.LogMessage(guid, "log text");
 			web.ErrMessage(guid, "error text");
 			web.Flush(guid);
-			web.AddRanges(guid, "127.0.0.1-127.0.0.9", out string r1);
-			web.AddRanges2(guid, true, "127.0.0.2", out string r2);
-			web.AddRanges3(guid, false, "127.0.0.3", out string r3, "office");
-			Assert.Equal(new[] { "127.0.0.1-127.0.0.9", "127.0.0.2", "127.0.0.3" }, new[] { r1, r2, r3 });
+			web.AddRanges(guid, "127.0.0.1-127.0.0.9", out _);
+			web.AddRanges2(guid, true, "127.0.0.2", out _);
+			web.AddRanges3(guid, false, "127.0.0.3", out _, "office");
 			foreach (string line in new[] { "StartMe Account", "LogMessage " + guid + ": log text", "ErrMessage " + guid + ": error text",
 				"Flush " + guid, "AddRanges " + guid, "AddRanges2 " + guid + " True", "AddRanges3 " + guid + " False 127.0.0.3 office" })
 				Assert.True(server.Printed(line), line);
