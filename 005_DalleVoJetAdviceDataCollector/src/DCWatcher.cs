@@ -12,12 +12,12 @@ namespace DalleVo.JetAdvice.DataCollector
     public delegate void WatchReportEventHandler(object sender, List<WatchJobResult> reports);
 
     /// <summary>
-    /// The collector thread for watch jobs (WatcherJob, AlertWatcherJob): it starts the jobs it is
-    /// given with itself as their ISnmpCmd, a reader thread hands the varbinds of every reply to
-    /// the jobs of the replying address, and every pass collects the jobs' change reports, raises
-    /// WatchReportEH with them and drops the jobs whose TimeToRemove is true.
+    /// The collector thread for watch jobs (WatcherJob, AlertWatcherJob): it starts each job it is
+    /// given with an ISnmpCmd of the job's own, a reader thread hands the varbinds of a reply to
+    /// the job whose last request it answers, and every pass collects the jobs' change reports,
+    /// raises WatchReportEH with them and drops the jobs whose TimeToRemove is true.
     /// </summary>
-    public class DCWatcher : DC, ISnmpCmd, IDisposable
+    public class DCWatcher : DC, IDisposable
     {
         public event WatchReportEventHandler WatchReportEH;
         private JaEventLogTrace Trace = new JaEventLogTrace();
@@ -25,6 +25,8 @@ namespace DalleVo.JetAdvice.DataCollector
         private Session session;
         private List<IWatcherJob> jobs = new List<IWatcherJob>();
         private List<IWatcherJob> newJobs = new List<IWatcherJob>();
+        // the request id of each job's last request
+        private Dictionary<IWatcherJob, long> requests = new Dictionary<IWatcherJob, long>();
 
         public DCWatcher(IAlertFilterFactory AlertFilterFactory)
             : base("DCWatcher.Go")
@@ -63,7 +65,7 @@ namespace DalleVo.JetAdvice.DataCollector
                     newJobs.RemoveAt(0);
                     lock (jobs) { jobs.Add(job); }
                     Trace.Information(TraceID.WatcherAddJob, job.Key.IP, job.Key.Oid);
-                    job.Start(this, AlertFilterFactory);
+                    job.Start(new JobCmd(this, job), AlertFilterFactory);
                 }
             }
         }
@@ -83,6 +85,7 @@ namespace DalleVo.JetAdvice.DataCollector
                 if (job.TimeToRemove())
                 {
                     lock (jobs) { jobs.Remove(job); }
+                    lock (requests) { requests.Remove(job); }
                     Trace.Information(TraceID.WatcherRemoveIP, job.Key.IP, job.Key.Oid);
                     job.Dispose();
                     removed = true;
@@ -129,16 +132,12 @@ namespace DalleVo.JetAdvice.DataCollector
                 // timeout ends its scan.
                 if (r.error() != 0)
                     continue;
-                string IP = r.Address.ToString();
-                List<IWatcherJob> myJobs;
-                lock (jobs) { myJobs = jobs.Where(p => p.Key.IP == IP).ToList(); }
+                IWatcherJob job;
+                lock (requests) { job = requests.FirstOrDefault(p => p.Value == r.RequestId).Key; }
+                if (job == null)
+                    continue;
                 foreach (TagVarBind tvb in r)
-                {
-                    string Oid = tvb.Id.ToString();
-                    string Value = tvb.Value.ToString();
-                    foreach (IWatcherJob job in myJobs)
-                        job.SaveValue(Oid, Value);
-                }
+                    job.SaveValue(tvb.Id.ToString(), tvb.Value.ToString());
             }
         }
 
@@ -154,20 +153,41 @@ namespace DalleVo.JetAdvice.DataCollector
         }
 
         /// <summary>
-        /// Calls made before the loop has opened the session are ignored.
+        /// The request id is the job's last before the message is sent, so no reply can come
+        /// first. Calls made before the loop has opened the session are ignored.
         /// </summary>
-        public void GetNext(IPAddress Address, string community, string oid)
+        private void Send(IWatcherJob job, IPAddress Address, SnmpMessage message)
         {
             Session s = session;
-            if (s != null)
-                s.GetNext(Address, community, oid);
+            if (s == null)
+                return;
+            lock (requests) { requests[job] = message.Pdu.RequestId; }
+            s.SendTo(Address, message.Decode());
         }
 
-        public void Get(IPAddress Address, string community, string oid)
+        /// <summary>
+        /// The ISnmpCmd a job is started with: its requests are sent as the job's own.
+        /// </summary>
+        private class JobCmd : ISnmpCmd
         {
-            Session s = session;
-            if (s != null)
-                s.Get(Address, community, oid);
+            private DCWatcher watcher;
+            private IWatcherJob job;
+
+            public JobCmd(DCWatcher watcher, IWatcherJob job)
+            {
+                this.watcher = watcher;
+                this.job = job;
+            }
+
+            public void GetNext(IPAddress Address, string community, string oid)
+            {
+                watcher.Send(job, Address, SnmpMessage.GetNext(new TagOid(oid), community, null));
+            }
+
+            public void Get(IPAddress Address, string community, string oid)
+            {
+                watcher.Send(job, Address, SnmpMessage.Get(new TagOid(oid), community, null));
+            }
         }
 
         /// <summary>

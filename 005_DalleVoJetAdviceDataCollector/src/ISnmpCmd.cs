@@ -5,7 +5,8 @@ namespace DalleVo.JetAdvice.DataCollector
 {
 	/// <summary>
 	/// Sends SNMP requests on behalf of a job; the answers come back through whoever owns the
-	/// session (DCDiscover, DCWatcher), which hands them to the jobs of the answering address.
+	/// session: DCDiscover hands them to the jobs of the answering address, DCWatcher to the job
+	/// whose request they answer.
 	/// </summary>
 	public interface ISnmpCmd
 	{

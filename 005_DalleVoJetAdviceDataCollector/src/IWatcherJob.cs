@@ -4,8 +4,8 @@ using DalleVo.JetAdvice.PrinterMib;
 namespace DalleVo.JetAdvice.DataCollector
 {
 	/// <summary>
-	/// A job the watch collector (DCWatcher) runs: started with the collector as its ISnmpCmd, fed
-	/// the values of its device's replies, asked for a report on every pass and dropped once
+	/// A job the watch collector (DCWatcher) runs: started with an ISnmpCmd of its own, fed the
+	/// values of the replies to its requests, asked for a report on every pass and dropped once
 	/// TimeToRemove says so.
 	/// </summary>
 	public interface IWatcherJob : IDisposable

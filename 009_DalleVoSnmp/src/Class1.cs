@@ -1234,6 +1234,14 @@ internet.private.enterprises.18334        #  Konica
                 return this.VarBind.Value.ToString();
             }
         }
+        // The request id of the request this reply answers.
+        public long RequestId
+        {
+            get
+            {
+                return this.Message.Pdu.RequestId;
+            }
+        }
         public System.Net.IPAddress Address
         {
             get

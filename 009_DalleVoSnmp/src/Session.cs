@@ -292,7 +292,7 @@ namespace DalleVo.Snmp
 		public long PacketsSend { get { return packetsSend; } }
 		public long PacketsReceived { get { return packetsReceived; } }
 
-		void SendTo(IPAddress Address, byte[] Packet)
+		public void SendTo(IPAddress Address, byte[] Packet)
 		{
 			lock (SendToSync)
 			{

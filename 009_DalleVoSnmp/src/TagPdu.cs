@@ -42,6 +42,12 @@ namespace DalleVo.Snmp
 			varBinds = new TagVarBinds((TagSequence)parts[3]);
 		}
 
+		// Numbers a request; a reply carries the number of the request it answers.
+		public long RequestId
+		{
+			get { return requestId.Value; }
+		}
+
 		// 0 noError, 1 tooBig, 2 noSuchName, 3 badValue, 4 readOnly, 5 genErr
 		public TagInteger ErrorStatus
 		{

@@ -173,13 +173,16 @@ namespace JetAdvice.Tests.Program
 		}
 
 		[Fact]
-		public void Walk_job_replies_the_whole_subtree()
+		public void Walk_jobs_of_nested_subtrees_each_reply_their_subtree()
 		{
-			Queue("Walk", "<WalkRequest><Walk><IP>" + StandIns.Printer + "</IP><Community>public</Community><Oid>1.3.6.1.2.1.1</Oid></Walk></WalkRequest>");
+			string row = "<Walk><IP>" + StandIns.Printer + "</IP><Community>public</Community><Oid>{0}</Oid></Walk>";
+			Queue("Walk", "<WalkRequest>" + string.Format(row, "1.3.6.1.2.1.43") + string.Format(row, "1.3.6.1.2.1.43.18") + "</WalkRequest>");
+			// a reply that drove both jobs would double the requests at each OID: no reply within a minute
 			Assert.Equal(RunnerResult.Stop, Result(Start(NewRunner(), "Walk", "Stop")));
 
-			string[] rows = Rows(Reply("Walk", "Walk"), "IP", "Oid");
-			Assert.Equal(Enumerable.Range(1, 7).Select(i => StandIns.Printer + "|1.3.6.1.2.1.1." + i + ".0"), rows);
+			string[] oids = File.ReadAllLines(Path.Combine(StandIns.Stubs, "Printer", "public.snmprec")).Select(l => StandIns.Printer + "|" + l.Split('|')[0]).ToArray();
+			string[] expected = oids.Where(o => o.Contains("|1.3.6.1.2.1.43.")).Concat(oids.Where(o => o.Contains("|1.3.6.1.2.1.43.18."))).OrderBy(x => x).ToArray();
+			Assert.Equal(expected, Rows(Reply("Walk", "Walk"), "IP", "Oid"));
 		}
 
 		[Fact]
@@ -191,8 +194,9 @@ namespace JetAdvice.Tests.Program
 				+ "<DeviceType><DeviceTypeID>100</DeviceTypeID><ManufactorID>2</ManufactorID></DeviceType></AlertSetupRequest>");
 			Task<RunnerResult> run = Start(runner, "LoadAlertFilter");
 			for (int i = 0; i < 300 && runner.AlertFilterFactory.GetCurrentAlertFilter() == before; i++) Thread.Sleep(100);
-			// no default rule for code 1101: the filter's own delay applies, made "now" here; 808 waits 10 min
-			runner.AlertFilterFactory.GetCurrentAlertFilter().ReportingDelay = TimeSpan.Zero;
+			var loaded = runner.AlertFilterFactory.GetCurrentAlertFilter();
+			// no default rule for code 1101: the filter's own delay applies, made "now" here
+			loaded.ReportingDelay = TimeSpan.Zero;
 
 			Queue("Watch", "<WatchRequest><Watch><IP>" + StandIns.Printer + "</IP><Community>public</Community><Oid>1.3.6.1.2.1.43.18</Oid><Alerts>true</Alerts></Watch></WatchRequest>");
 			QueueJobs("LoadWatchDefinition");
@@ -200,9 +204,11 @@ namespace JetAdvice.Tests.Program
 			QueueJobs("Stop");
 			Assert.Equal(RunnerResult.Stop, Result(run));
 
-			Assert.Contains(StandIns.Printer + "|Online|Added|1.3.6.1.2.1.43.18.1.1.7.1.2|1101", rows);
+			Assert.NotSame(before, loaded);
+			// 808 waits 10 min; code 1 at location 40021 of manufacturer 2 (the loaded device type) becomes
+			// door open (3, group 5), which waits 10 min too
+			Assert.Equal(new[] { StandIns.Printer + "|Online|Added|1.3.6.1.2.1.43.18.1.1.7.1.2|1101" }, rows.Where(r => r.Contains(".43.18.1.1.7.")));
 			Assert.Contains(StandIns.Printer + "|Online|Added|1.3.6.1.2.1.43.18.1.1.8.1.2|Black cartridge empty", rows);
-			Assert.DoesNotContain(rows, r => r.Contains("|1.3.6.1.2.1.43.18.1.1.7.1.1|"));
 		}
 
 		[Fact]
