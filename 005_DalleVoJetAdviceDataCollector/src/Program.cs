@@ -2,13 +2,15 @@ using System;
 using System.IO;
 using DalleVo.JetAdvice.Common;
 using WELTERIX.JA.DataCollector.Config;
+using WELTERIX.JA.Logger;
 
 namespace DalleVo.JetAdvice.DataCollector
 {
 	/// <summary>
 	/// The data collector service: runs a DataCollectorRunner until a Stop job; a Restart job
 	/// (Reload) runs a new one. The optional argument is the settings file (default: the
-	/// DataCollectorSettings file beside the program); Collect.txt is written beside it.
+	/// DataCollectorSettings file beside the program); Collect.txt is written beside it. The file
+	/// logger saves what it still holds when the program ends.
 	/// </summary>
 	static class Program
 	{
@@ -19,8 +21,15 @@ namespace DalleVo.JetAdvice.DataCollector
 			string dataPath = Path.GetDirectoryName(Path.GetFullPath(settingsFile));
 
 			new JaEventLogTrace().Information(TraceID.ServiceStarted);
-			while (new DataCollectorRunner(settings, dataPath).RunService() != RunnerResult.Stop)
+			try
 			{
+				while (new DataCollectorRunner(settings, dataPath).RunService() != RunnerResult.Stop)
+				{
+				}
+			}
+			finally
+			{
+				FileLoggerWriter.Close();
 			}
 		}
 	}

@@ -5,7 +5,7 @@ namespace DalleVo.Snmp
 {
 	/// <summary>
 	/// An SNMP v1 message: SEQUENCE { version 0, community, PDU or Trap-PDU }.
-	/// Named as the first commit calls it: Decode builds the packet bytes, Encode parses them.
+	/// Decode builds the packet bytes to send; Encode parses a received packet.
 	/// </summary>
 	public class SnmpMessage
 	{
@@ -18,10 +18,11 @@ namespace DalleVo.Snmp
 		{
 		}
 
+		// A null community is "public", as Session.GetFast2 sends it.
 		SnmpMessage(int PduTag, TagVarBinds binds, string community, IMibNameResolver resolver)
 		{
 			version = new TagInteger(0);
-			this.community = new TagString(community, false);
+			this.community = new TagString(community ?? "public", false);
 			pdu = new TagPdu(PduTag, binds);
 			pdu.Resolver = resolver;
 		}

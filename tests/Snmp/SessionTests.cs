@@ -55,6 +55,9 @@ namespace JetAdvice.Tests.Snmp
 
                 s.Get(Ip, "public", "1.3.6.1.2.1.1.9.0");
                 Assert.Equal(2, Wait(s.GetNextReply).error()); // noSuchName
+
+                s.GetFast2(Ip, "1.3.6.1.2.1.1.1.0"); // no community: the cached "public" packet
+                Assert.Equal("Test printer", Wait(s.GetNextReply).Value);
             }
         }
 
