@@ -163,9 +163,10 @@ namespace WELTERIX.JA.HP.LFP.IO
         }
 
         /// <summary>
-        /// Fields are day first and not zero-padded, so 5 March 2014 becomes "5/3/2014".
+        /// Fields are month first, as the device expects, and not zero-padded, so 5 March 2014
+        /// becomes "3/5/2014".
         /// </summary>
-        static string DateTimeToParameter(DateTime dt) { return String.Format("{0}/{1}/{2}", dt.Day, dt.Month, dt.Year); }
+        static string DateTimeToParameter(DateTime dt) { return String.Format("{0}/{1}/{2}", dt.Month, dt.Day, dt.Year); }
 
         /// <summary>
         /// Open Accounting Query by Date Range

@@ -27,6 +27,12 @@ namespace DalleVo.JetAdvice.Common
 
         private static Dictionary<string, Currency> _NotPopular;
 
+        // The type initializer runs once, before any thread reads the dictionaries.
+        static Currencies()
+        {
+            InitCurrencies();
+        }
+
         public static Dictionary<string, Currency> All
         {
             get

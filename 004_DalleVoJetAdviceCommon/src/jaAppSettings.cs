@@ -146,10 +146,10 @@ namespace DalleVo.JetAdvice.Common
 		public class URL
 		{
 			/// <summary>
-			/// The cache is never cleared and is keyed by the lower-cased host. It is a plain
-			/// Dictionary shared by all callers without locking.
+			/// The cache is never cleared and is keyed by the lower-cased host. It is shared by all
+			/// callers, so it is a ConcurrentDictionary.
 			/// </summary>
-			static Dictionary<string, string> requestUrlHostToDomain = new Dictionary<string, string>();
+			static System.Collections.Concurrent.ConcurrentDictionary<string, string> requestUrlHostToDomain = new System.Collections.Concurrent.ConcurrentDictionary<string, string>();
 
 			public static string Domain(string requestUrlHost)
 			{
@@ -263,11 +263,9 @@ namespace DalleVo.JetAdvice.Common
                             const string searchValue = "Initial Catalog=";
                             const string endValue = ";";
                             int start = dbName.IndexOf(searchValue);
-                            // A match at index 0 is treated as not found, because the check is >
-                            // 0, not >= 0. A catalog without a trailing ";" is also left unparsed.
-                            // In both cases DBName is the whole connection string and Name is
-                            // null.
-                            if (start > 0)
+                            // A catalog without a trailing ";" is left unparsed: DBName is then the
+                            // whole connection string and Name is null.
+                            if (start >= 0)
                             {
                                 start += searchValue.Length;
                                 var end = dbName.IndexOf(endValue, start);

@@ -292,8 +292,8 @@ namespace DalleVo.JetAdvice.DataCollector
 					if (reports == 0)
 						return false;
 
-					// Unlike the base, RunOnce here ends after one scan and one report call
-					// regardless of alerts still present.
+					// As in the base, RunOnce ends after one scan and one report call regardless
+					// of alerts still present.
 					return true;
 				}
 

@@ -296,7 +296,7 @@ namespace DalleVo.JetAdvice.DataCollector
 		/// <summary>
 		/// A RunOnce WatcherJob for each subtree on a DCWatcher of its own, until each job has
 		/// handed in its first report (RemoveIfEmpty: also when its scan found nothing); the reply
-		/// holds each job's full report.
+		/// holds that first report, every OID of the scan.
 		/// </summary>
 		private void PerformWalk()
 		{
@@ -321,10 +321,8 @@ namespace DalleVo.JetAdvice.DataCollector
 						{
 							foreach (WatchJobResult r in reports)
 							{
-								// null once an empty job has been dropped
-								WatchJobResult full = jobs.First(j => j.Key == r.Key).GetReport(ReportType.Total);
-								if (reported.Add(r.Key) && full != null)
-									foreach (WatchOidReply o in full.OidReplies)
+								if (reported.Add(r.Key))
+									foreach (WatchOidReply o in r.OidReplies)
 										reply.Walk.Rows.Add(r.Key.IP, r.Key.Oid + o.Oid, o.Value);
 							}
 						}

@@ -99,8 +99,8 @@ namespace DalleVo.JetAdvice.DataCollector
 					Console.WriteLine("Group:" + PrintAlert.Group);
 					Console.WriteLine("Desc:" + PrintAlert.Description??"");
 		
-					// Reporting capable of delaying or even discarding alerts
-					ReportingResult ReportResult = Filter.Reporting(ip, PrintAlert);						// Calculate any delay until reporting
+					// Reporting capable of delaying or even discarding alerts; with no filter, now
+					ReportingResult ReportResult = Filter != null ? Filter.Reporting(ip, PrintAlert) : new ReportingResult(ReportingResult.Now);						// Calculate any delay until reporting
 					switch (ReportResult.When)
 					{
 						case ReportingResult.AlertReporting.Later:

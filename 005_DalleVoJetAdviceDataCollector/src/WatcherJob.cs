@@ -299,11 +299,8 @@ namespace DalleVo.JetAdvice.DataCollector
 					if (reports == 0)
 						return false;
 
-					// RunOnce and RemoveIfEmpty both end the job only after a scan and a report,
-					// and only when the last scan returned no values.
-					if (last != null)
-						return false;
-
+					// RunOnce ends the job after a scan and a report, whatever the scan returned;
+					// RemoveIfEmpty only when the last scan returned no values.
 					return true;
 				}
 

@@ -59,6 +59,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 		private Status_Timeout sTimeout = new Status_Timeout();
 		private Status_Comm sComm = new Status_Comm();
 		private Status_ServerError sServerError = new Status_ServerError();
+		private bool internetDown;
 
 		private void NotifyError(JetAdviceErrorCodes err, Exception inner)
 		{
@@ -88,7 +89,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 			// are not touched on this call.
 			if (
 				false ||
-				sInternet.NotifyError(err, inner) ||
+				(!internetDown || err == JetAdviceErrorCodes.NoInternetException) && sInternet.NotifyError(err, inner) ||
 				sEndpoint.NotifyError(err, inner) ||
 				sComm.NotifyError(err, inner) ||
 				sTimeout.NotifyError(err, inner) ||
@@ -118,11 +119,13 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 		/// <summary>
 		/// Maps any exception from a service call to an error code. Returning means the caller
 		/// should retry, and throwing ends its loop. When the internet probe fails, the network
-		/// delay is waited out first, and the exception is then still classified below.
+		/// delay is waited out first, and the exception is then still classified below, past the
+		/// internet status, which stays offline.
 		/// </summary>
 		private void NotifyException(Exception e)
 		{
-			if (!InternetOk())
+			internetDown = !InternetOk();
+			if (internetDown)
 			{
 				NotifyError(JetAdviceErrorCodes.NoInternetException, null);
 			}
@@ -184,6 +187,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 			sInternet.FastEventUpdate = FastEventUpdate;
 			sComm.FastEventUpdate = FastEventUpdate;
 			sEndpoint.FastEventUpdate = FastEventUpdate;
+			sServerError.FastEventUpdate = FastEventUpdate;
 			_log = log;
 
 			this.settings = settings;
@@ -284,13 +288,14 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 
 		IWebProxy OldDefaultWebProxy;
 		/// <summary>
-		/// Creates and opens the service client. The current default proxy is saved first, so that
-		/// Close can put it back.
+		/// Creates and opens the service client. The default proxy is saved at the first Open, before
+		/// it is replaced, so that Close can put it back.
 		/// </summary>
 		private void Open()
 		{
 			Exception ex = null;
-			OldDefaultWebProxy = WebRequest.DefaultWebProxy;
+			if (OldDefaultWebProxy == null)
+				OldDefaultWebProxy = WebRequest.DefaultWebProxy;
 
 			#region Proxy
 			bool useProxy = settings.GetValue("UseProxy", false);
@@ -362,6 +367,9 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 				catch (Exception e)
 				{
 					ex = e;
+					if (_jaEndPoint != null)
+						_jaEndPoint.Abort();
+					_jaEndPoint = null;
 				}
 			}
 			// Only the last endpoint's exception reaches the caller.
@@ -384,10 +392,10 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 		{
 			try
 			{
-				if (jaEndPoint != null)
+				if (_jaEndPoint != null)
 				{
 					LogInformation("Closing Endpoint");
-					jaEndPoint.Close();
+					_jaEndPoint.Close();
 				}
 
 				Console.WriteLine("Restore DefaultProxy");
@@ -693,8 +701,9 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 						ErrorTest(ServerException);
 						return;
 					}
-					catch (UriFormatException)
+					catch (UriFormatException u)
 					{
+						NotifyException(u);
 					}
 					catch (Exception e)
 					{

@@ -261,7 +261,14 @@ namespace DalleVo.JetAdvice.PrinterMib
                 sb.Append("Values(").Append((int)rep.Code).Append(",").Append((int)rep.Group).Append(",").Append(rep.Active ? 1 : 0).Append(",").Append(rep.Priority).Append(",").Append((int)rep.OpC).Append(",").Append((int)rep.OpG).Append(",").Append((int)rep.OpL).Append(",").Append((int)rep.OpD).Append(",").Append(rep.Delay.TotalMinutes).Append(",").Append((int)rep.Cat).Append(",").Append((int)rep.Act).Append(",").Append("'").Append(SqlText(rep.Comment)).Append("'").Append(")").AppendLine();
             }
 
-            System.IO.File.WriteAllText(@"W:\\DUMP.SQL", sb.ToString());
+            // The dump is a by-product: a machine without the W: drive, or without write access to
+            // it, still gets its rules.
+            try
+            {
+                System.IO.File.WriteAllText(@"W:\\DUMP.SQL", sb.ToString());
+            }
+            catch (System.IO.IOException) { }
+            catch (UnauthorizedAccessException) { }
         }
 
         /// <summary>
@@ -483,8 +490,8 @@ namespace DalleVo.JetAdvice.PrinterMib
             // those are never reported.
             AddReporting(10000, 0, GroupOp.Ignore, LocationOp.Ignore, ReportingResult.Never);
 
-            // Every call to AddDefaultReporting writes the dump file as a side effect. An I/O
-            // failure there throws out of this method after the rules have already been added.
+            // Every call to AddDefaultReporting writes the dump file as a side effect; a failed
+            // write is passed over.
             Dump();
         }
 

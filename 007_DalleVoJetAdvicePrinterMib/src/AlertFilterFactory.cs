@@ -41,16 +41,7 @@ namespace DalleVo.JetAdvice.PrinterMib
         public void Load(IEnumerable<KeyValuePair<string, int>> devices, IEnumerable<KeyValuePair<int, int>> deviceTypes)
         {
             AlertFilter filter = new AlertFilter();
-            try
-            {
-                filter.AddDefaultReporting();
-            }
-            catch (Exception e)
-            {
-                // Only its closing dump of the rules (to W:\DUMP.SQL) failed; the rules are in.
-                if (!(e is System.IO.IOException || e is UnauthorizedAccessException))
-                    throw;
-            }
+            filter.AddDefaultReporting();
             filter.AddDefaultLocationTranslate();
             foreach (var d in devices)
                 filter.AddDevices(d.Key, d.Value);

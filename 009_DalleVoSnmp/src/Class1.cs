@@ -493,9 +493,9 @@ internet.private.enterprises.18334        #  Konica
             uint[] ar = Parse(oid);
             Node n = Root;
             int i = 0;
-            // Throws IndexOutOfRangeException for OIDs shorter than seven arcs. The branch has no
-            // effect, since i is already 0.
-            if (ar[6] == 11)
+            // OIDs shorter than seven arcs skip the check. The branch has no effect, since i is
+            // already 0.
+            if (ar.Length > 6 && ar[6] == 11)
             {
                 i = 0;
                 //hewlett-packard
@@ -702,8 +702,7 @@ internet.private.enterprises.18334        #  Konica
 
          
 
-            // Runs even when loading failed and writes its own output file, so an exception from
-            // it escapes the constructor.
+            // Runs even when loading failed and writes its own output file.
             t.getOids();
         }
 
@@ -1076,8 +1075,8 @@ internet.private.enterprises.18334        #  Konica
         }
 
         /// <summary>
-        /// Because numeric arcs go through Build, a lookup still creates the nodes it walks, so the
-        /// null check after Build never fires.
+        /// Numeric arcs are looked up with Find, so a lookup creates no nodes and an arc not in the
+        /// table gives null.
         /// </summary>
         private OidNode Find(string OidStr)
         {
@@ -1088,7 +1087,7 @@ internet.private.enterprises.18334        #  Konica
                 if (int.TryParse(p, out ix))
                 {
                     if (parent == null) { parent = root; }
-                    parent = parent.Build(ix);
+                    parent = parent.Find(ix);
                     if (parent == null) { return null; }
                 }
                 else
@@ -1119,7 +1118,7 @@ internet.private.enterprises.18334        #  Konica
 
         /// <summary>
         /// SetID starts at 1, so 0 never denotes a real node. FindOidID uses 0 to mean not found.
-        /// The XML is written to a fixed path and throws if it cannot be written.
+        /// The XML is also written to a fixed path; a failed write is passed over.
         /// </summary>
         public System.Data.DataTable getOids()
         {
@@ -1128,7 +1127,12 @@ internet.private.enterprises.18334        #  Konica
             int i = 1;
             this.root.SetID(ref i);
             this.root.Make(rt);
-            rt.WriteXml(@"W:\OIDS.XML",XmlWriteMode.WriteSchema);
+            try
+            {
+                rt.WriteXml(@"W:\OIDS.XML",XmlWriteMode.WriteSchema);
+            }
+            catch (IOException) { }
+            catch (UnauthorizedAccessException) { }
             return rt;
         }
 

@@ -25,6 +25,8 @@ namespace DalleVo.Snmp
 		/// </summary>
 		volatile List<Reply> TrapReplyList = new List<Reply>();
 		object TrapSync = new object();
+		// Starts and stops the trap thread; not TrapSync, which the thread takes to queue a trap.
+		object TrapThreadSync = new object();
 
 		IMibNameResolver resolver;
 		string readPassword = "public";
@@ -51,7 +53,7 @@ namespace DalleVo.Snmp
 		int getNextCache_hit;
 		int getNextCacheList_hit;
 
-		Dictionary<string, byte[]> getCache = new Dictionary<string, byte[]>();
+		System.Collections.Concurrent.ConcurrentDictionary<string, byte[]> getCache = new System.Collections.Concurrent.ConcurrentDictionary<string, byte[]>();
 		/// <summary>
 		/// These list-keyed caches use reference equality, so only the same List instance hits; a
 		/// new list with equal OIDs always builds a new packet.
@@ -88,7 +90,7 @@ namespace DalleVo.Snmp
 				// thread.
 				if (value == true)
 				{
-					lock (TrapSync)
+					lock (TrapThreadSync)
 					{
 						if (MyTrapThread == null)
 						{
@@ -101,7 +103,7 @@ namespace DalleVo.Snmp
 				}
 				else
 				{
-					lock (TrapSync)
+					lock (TrapThreadSync)
 					{
 						if (MyTrapThread != null)
 						{
@@ -231,7 +233,8 @@ namespace DalleVo.Snmp
 		public string ReadPassword
 		{
 			get { return readPassword; }
-			set { readPassword = value; }
+			// The list caches hold packets built with the old community.
+			set { readPassword = value; getCacheList.Clear(); getNextCacheList.Clear(); }
 		}
 
 		public IMibNameResolver Resolver
@@ -389,8 +392,8 @@ namespace DalleVo.Snmp
 				return;
 			}
 			byte[] Packet = null;
-			// The first lookup is outside the lock; the second, inside it, keeps two threads from
-			// both adding the same OID.
+			// The first lookup is outside the lock (getCache is a ConcurrentDictionary); the second,
+			// inside it, keeps two threads from both adding the same OID.
 			if (!getCache.TryGetValue(oid, out Packet))
 			{
 				lock (getCache)
@@ -398,7 +401,7 @@ namespace DalleVo.Snmp
 					if (!getCache.TryGetValue(oid, out Packet))
 					{
 						Packet = MakePacket(community, oid);
-						getCache.Add(oid, Packet);
+						getCache.TryAdd(oid, Packet);
 					}
 				}
 			}
@@ -425,7 +428,7 @@ namespace DalleVo.Snmp
 					if (!getCache.TryGetValue(oid, out Packet))
 					{
 						Packet = MakePacket(community, oid);
-						getCache.Add(oid, Packet);
+						getCache.TryAdd(oid, Packet);
 					}
 				}
 			}
@@ -458,15 +461,14 @@ namespace DalleVo.Snmp
 		public void GetNext(IPAddress Address, string community, string oid, bool AddCache)
 		{
 			byte[] Packet = null;
-			// A cached packet is reused even if community differs, because the key is the OID
-			// alone.
-			if (!getNextCache.TryGetValue(oid, out Packet))
+			// The cache key is the community and the OID, so another community builds its own packet.
+			if (!getNextCache.TryGetValue(community + " " + oid, out Packet))
 			{
 				TagOid oid2Search = new TagOid(oid, Resolver);             // add OID tag and insert OID
 				SnmpMessage SnmpMsg = SnmpMessage.GetNext(oid2Search, community, resolver);
 				Packet = SnmpMsg.Decode();                // make the packet
 				if (AddCache)
-					getNextCache.Add(oid, Packet);
+					getNextCache.Add(community + " " + oid, Packet);
 			}
 			else
 				getNextCache_hit++;

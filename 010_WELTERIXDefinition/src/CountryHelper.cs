@@ -800,7 +800,7 @@ namespace WELTERIX.Definition
                 case Country_Values.Sweden: { Return = "Sweden"; break; }
                 case Country_Values.Switzerland: { Return = "Switzerland"; break; }
                 case Country_Values.SyrianArabRepublic: { Return = "Syrian Arab Republic"; break; }
-                case Country_Values.TaiwanProvinceofChina: { Return = "Taiwan, Province of China[a]"; break; }
+                case Country_Values.TaiwanProvinceofChina: { Return = "Taiwan, Province of China"; break; }
                 case Country_Values.Tajikistan: { Return = "Tajikistan"; break; }
                 case Country_Values.TanzaniaUnitedRepublicof: { Return = "Tanzania, United Republic of"; break; }
                 case Country_Values.Thailand: { Return = "Thailand"; break; }

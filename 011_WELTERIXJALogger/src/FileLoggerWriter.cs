@@ -38,7 +38,7 @@ namespace WELTERIX.JA.Logger
             public void PrepareDirectory()
             {
                 var path = Path;
-                if (path.EndsWith("\\")) path.Substring(0, path.Length - 1);
+                if (path.EndsWith("\\")) path = path.Substring(0, path.Length - 1);
                 if(!System.IO.Directory.Exists(path))
                 {
                     System.IO.Directory.CreateDirectory(path);
@@ -46,10 +46,10 @@ namespace WELTERIX.JA.Logger
 
                 switch(Kind)
                 {
-                    case FileLoggerEntryKind.Day: path = Path + string.Format("\\{0:D4}_{1:D2}_{2:D2}", Dt.Year, Dt.Month, Dt.Day) ; break;
-                    case FileLoggerEntryKind.Month: path = Path + string.Format("\\{0:D4}_{1:D2}", Dt.Year, Dt.Month); break;
-                    case FileLoggerEntryKind.Year: path = Path + string.Format("\\{0:D4}", Dt.Year); break;
-                    case FileLoggerEntryKind.Ever: path = Path; break;
+                    case FileLoggerEntryKind.Day: path = path + string.Format("\\{0:D4}_{1:D2}_{2:D2}", Dt.Year, Dt.Month, Dt.Day) ; break;
+                    case FileLoggerEntryKind.Month: path = path + string.Format("\\{0:D4}_{1:D2}", Dt.Year, Dt.Month); break;
+                    case FileLoggerEntryKind.Year: path = path + string.Format("\\{0:D4}", Dt.Year); break;
+                    case FileLoggerEntryKind.Ever: break;
                 }
 
                 if (!System.IO.Directory.Exists(path))
@@ -66,24 +66,23 @@ namespace WELTERIX.JA.Logger
             public string FinalFileName { get
                 {
                     var path = Path;
-                    if (path.EndsWith("\\")) path.Substring(0, path.Length - 1);
+                    if (path.EndsWith("\\")) path = path.Substring(0, path.Length - 1);
 
                     switch (Kind)
                     {
                         case FileLoggerEntryKind.Day:
-                            path = Path + string.Format("\\{0:D4}_{1:D2}_{2:D2}", Dt.Year, Dt.Month, Dt.Day);
+                            path = path + string.Format("\\{0:D4}_{1:D2}_{2:D2}", Dt.Year, Dt.Month, Dt.Day);
                             path = path + "\\" + FileName + "_u.txt";
                             return path;
                         case FileLoggerEntryKind.Month:
-                            path = Path + string.Format("\\{0:D4}_{1:D2}", Dt.Year, Dt.Month);
+                            path = path + string.Format("\\{0:D4}_{1:D2}", Dt.Year, Dt.Month);
                             path = path + "\\" + FileName + "_u.txt";
                             return path;
                         case FileLoggerEntryKind.Year:
-                            path = Path + string.Format("\\{0:D4}", Dt.Year);
+                            path = path + string.Format("\\{0:D4}", Dt.Year);
                             path = path + "\\" + FileName + "_u.txt";
                             return path;
                         case FileLoggerEntryKind.Ever:
-                            path = Path;
                             path = path + "\\" + FileName + "_u.txt";
                             return path;
                     }
@@ -153,8 +152,9 @@ namespace WELTERIX.JA.Logger
 
         /// <summary>
         /// Swaps in a fresh list under the lock so writers are blocked only briefly; file work then
-        /// runs unlocked on the taken batch.
+        /// runs outside that lock on the taken batch, one save at a time.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         private static void SaveEntries()
         {
             var current = new List<Entry>();
@@ -174,17 +174,17 @@ namespace WELTERIX.JA.Logger
                     var path = group.Key;
                     var evt = group.First();
 
-                    evt.PrepareDirectory();
                     var sb = new StringBuilder();
                     foreach( var line in group)
                     {
                         sb.Append(line.LogLine);
                     }
 
-                    // A failed append is swallowed and that file's batch is lost; the other groups
-                    // still get written.
+                    // A failed folder or append is swallowed and that file's batch is lost; the
+                    // other groups still get written.
                     try
                     {
+                        evt.PrepareDirectory();
                         System.IO.File.AppendAllText(evt.FinalFileName, sb.ToString(), Encoding.UTF8);
                     }
                     catch(Exception)
@@ -232,7 +232,7 @@ namespace WELTERIX.JA.Logger
         }
 
         /// <summary>
-        /// Saves on the calling thread and can run at the same time as the background save.
+        /// Saves on the calling thread; a background save in progress is finished first.
         /// </summary>
         public static void Flush()
         {

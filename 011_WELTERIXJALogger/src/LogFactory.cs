@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 namespace WELTERIX.JA.Logger
@@ -115,9 +116,9 @@ namespace WELTERIX.JA.Logger
 
 
         /// <summary>
-        /// The dictionary is read before the lock without synchronization, so a read can run during
-        /// another thread's Add. The name becomes part of the file name after character filtering,
-        /// and a null name throws.
+        /// The dictionary is read before the lock; it is a ConcurrentDictionary, so a read may run
+        /// during another thread's add. The name becomes part of the file name after character
+        /// filtering, and a null name throws.
         /// </summary>
         public static ILogger ReportingLoggerForDB(string name)
         {
@@ -127,7 +128,7 @@ namespace WELTERIX.JA.Logger
                 {
                     if (!_ReportingLoggerForDB.ContainsKey(name))
                     {
-                        _ReportingLoggerForDB.Add(name, new FileLogger("__Reporting__Logger_" + name, FileLoggerEntryKind.Day));
+                        _ReportingLoggerForDB.TryAdd(name, new FileLogger("__Reporting__Logger_" + name, FileLoggerEntryKind.Day));
                     }
                 }
             }
@@ -222,7 +223,7 @@ namespace WELTERIX.JA.Logger
         /// <summary>
         /// Every per-name logger stays in memory for the life of the process.
         /// </summary>
-        static Dictionary<string, ILogger> _ReportingLoggerForDB = new Dictionary<string, ILogger>();
+        static ConcurrentDictionary<string, ILogger> _ReportingLoggerForDB = new ConcurrentDictionary<string, ILogger>();
 
         static ILogger _ReplyLogger;
         public static ILogger ReplyLogger
@@ -307,7 +308,7 @@ namespace WELTERIX.JA.Logger
             return new PrefixLogger(logger, prefix);
         }
 
-        static Dictionary<string, ILogger> _ClientDataLogger = new Dictionary<string, ILogger>();
+        static ConcurrentDictionary<string, ILogger> _ClientDataLogger = new ConcurrentDictionary<string, ILogger>();
         /// <summary>
         /// Same lazy pattern as ReportingLoggerForDB, keyed by database name.
         /// </summary>
@@ -319,7 +320,7 @@ namespace WELTERIX.JA.Logger
                 {
                     if(!_ClientDataLogger.ContainsKey(dbName))
                     {
-                        _ClientDataLogger.Add(dbName, new FileLogger("__ClientData_"+ dbName, FileLoggerEntryKind.Day));
+                        _ClientDataLogger.TryAdd(dbName, new FileLogger("__ClientData_"+ dbName, FileLoggerEntryKind.Day));
                     }
                 }
             }

@@ -25,8 +25,8 @@ namespace JetAdvice.Tests.Common
         public void ConnectionInfosToleratesThreeGapsAndNamesCatalogs()
         {
             var infos = jaAppSettings.DB.ConnectionInfos;
-            Assert.Equal(new[] { "AgentClient_Se", "AgentClient", "Initial Catalog=First;" }, infos.Select(i => i.DBName));
-            Assert.Equal(new[] { "SE", "DK", null }, infos.Select(i => i.Name));
+            Assert.Equal(new[] { "AgentClient_Se", "AgentClient", "First" }, infos.Select(i => i.DBName));
+            Assert.Equal(new[] { "SE", "DK", "FIRST" }, infos.Select(i => i.Name));
             Assert.Equal("Data Source=db;Initial Catalog=AgentClient;", infos[1].ConnectionString);
             // a number that does not parse reads as -1
             Assert.Equal(-1, jaAppSettings.ReportRunner.ReportsPerDBPerCycle);

@@ -84,7 +84,7 @@ namespace JetAdvice.Tests.DataCollector
                 var reports = Collect(dc);
                 // the data are swapped right after a report: the next scan is at least 2 s away
                 var walk = new WatcherJob(new WatchKey("127.0.0.24", "public", Levels))
-                { RunOnce = true, WatchTimeout = TimeSpan.FromMilliseconds(500), WatchInterval = TimeSpan.FromSeconds(3) };
+                { WatchTimeout = TimeSpan.FromMilliseconds(500), WatchInterval = TimeSpan.FromSeconds(3) };
                 var silent = new WatcherJob(new WatchKey("127.0.0.25", "public", Levels))
                 { RemoveIfEmpty = true, WatchTimeout = TimeSpan.FromMilliseconds(500), WatchInterval = TimeSpan.FromSeconds(1) };
                 dc.AddJob(walk);
@@ -99,14 +99,19 @@ namespace JetAdvice.Tests.DataCollector
                 var first = Next(reports, "127.0.0.24");
                 Assert.Equal(WatchDeviceStatus.Value.Online, first.DeviceStatus);
                 Assert.Equal("Added.1=40 Added.2=80 Added.3=10", Changes(first));
-                Assert.True(Poll.Until(() => dc.NumOfJobs == 1, 10));       // the empty one is gone, RunOnce with values stays
+                Assert.True(Poll.Until(() => dc.NumOfJobs == 1, 10));       // the empty one is gone, the one with values stays
 
                 agent.Swap(PrinterData.Snmprec("p24", Level(1, 35), Level(3, 10), Level(4, 100)));
                 Assert.Equal("Added.4=100 Delete.2=80 Modified.1=35", Changes(Next(reports, "127.0.0.24")));
 
                 agent.Swap(PrinterData.Snmprec("p24"));
                 Assert.Equal("Delete.1=35 Delete.3=10 Delete.4=100", Changes(Next(reports, "127.0.0.24")));
-                Assert.True(Poll.Until(() => dc.NumOfJobs == 0, 10));
+
+                // RunOnce ends after its first report, also when the scan found values
+                agent.Swap(PrinterData.Snmprec("p24", Level(1, 40)));
+                dc.AddJob(new WatcherJob(new WatchKey("127.0.0.24", "public", Levels)) { RunOnce = true, WatchTimeout = TimeSpan.FromMilliseconds(500) });
+                Assert.Equal("Added.1=40", Changes(Next(reports, "127.0.0.24")));
+                Assert.True(Poll.Until(() => dc.NumOfJobs == 1, 10));
             }
         }
 

@@ -56,5 +56,13 @@ namespace JetAdvice.Tests.DataCollector
             Assert.Equal(1, gone[0].Alert.Index);
             Assert.False(m.AnyImportantAlerts());
         }
+
+        [Fact]
+        public void ReportAlerts_WithoutAFilter_ReportsANewAlertNow()
+        {
+            var m = new PrtAlertManager("10.1.1.1", null);
+            See(m, 1, 8, 13);
+            Assert.Equal(Action.Added, Assert.Single(m.ReportAlerts(false)).Action);
+        }
     }
 }

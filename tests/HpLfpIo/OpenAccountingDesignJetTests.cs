@@ -70,7 +70,7 @@ namespace JetAdvice.Tests.HpLfpIo
                 Assert.Equal("<xml>/hp/device/webAccess/open_status.xml</xml>", dj.OpenStatus());
                 Assert.Equal("<xml>/hp/device/webAccess/open_usage.xml</xml>", dj.OpenUsage());
                 Assert.Equal("<xml>/hp/device/webAccess/open_accounting.xml</xml>", dj.OpenAccounting());
-                Assert.Equal("<xml>/hp/device/webAccess/open_accounting.xml?startDate=5/3/2014&endDate=20/11/2014</xml>",
+                Assert.Equal("<xml>/hp/device/webAccess/open_accounting.xml?startDate=3/5/2014&endDate=11/20/2014</xml>",
                     dj.OpenAccounting(new DateTime(2014, 3, 5), new DateTime(2014, 11, 20)));
                 Assert.Equal("<xml>/index.htm</xml>", dj.GetPage("/index.htm"));
             }

@@ -8,12 +8,6 @@ namespace JetAdvice.Tests.Snmp
 {
     public class MibTests
     {
-        public MibTests()
-        {
-            // getOids writes W:\OIDS.XML and MibTree W:\cc.mib; with MONO_IOMAP that is the folder "W:" here
-            Directory.CreateDirectory("W:");
-        }
-
         [Theory]
         [InlineData("1.3.6.1.4.1.11.2.3.9.1", MIB.ENTERPRISE.HP, 11)]
         [InlineData("1.3.6.1.4.1.236.11.5.1", MIB.ENTERPRISE.SAMSUMG, 236)]

@@ -145,5 +145,27 @@ namespace JetAdvice.Tests.Snmp
                 Assert.Null(s.GetNextTrap());
             }
         }
+
+        [Fact]
+        public void TrapsSwitchOffWhileTrapsArrive()
+        {
+            var s = new Session(0, true) { TrapPort = 16205 };
+            s.TrapsEnabled = true;
+            bool stop = false;
+            var flood = new Thread(() =>
+            {
+                using (var sender = new System.Net.Sockets.UdpClient())
+                    while (!Volatile.Read(ref stop)) { sender.Send(new byte[] { 0x30, 0 }, 2, "127.0.0.1", 16205); Thread.Sleep(1); }
+            });
+            flood.Start();
+            Thread.Sleep(1500);
+            var off = new Thread(() => s.TrapsEnabled = false) { IsBackground = true };
+            off.Start();
+            bool ended = off.Join(5000);
+            Volatile.Write(ref stop, true);
+            flood.Join();
+            Assert.True(ended, "switching traps off waits for the trap thread, which waits for the lock");
+            ((IDisposable)s).Dispose();
+        }
     }
 }

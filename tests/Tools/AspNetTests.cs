@@ -59,7 +59,7 @@ namespace JetAdvice.Tests.Tools
             Assert.Equal(1, gv.FindIndexByDataKey(7));
             Assert.Equal(0, gv.FindIndexByDataKey("3"));
             Assert.Equal(-1, gv.FindIndexByDataKey(5));
-            Assert.Equal(-1, gv.FindIndexByDataKey((object)7));
+            Assert.Equal(1, gv.FindIndexByDataKey((object)7));
         }
     }
 }

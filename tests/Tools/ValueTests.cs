@@ -74,6 +74,12 @@ namespace JetAdvice.Tests.Tools
             Assert.Equal("toner", back.Name);
             Assert.Equal(2, back.Count);
             Assert.Throws<InvalidOperationException>(() => x.FromXElement<Part>("Other"));
+
+            // one serializer for a type and root name, not a new assembly a call
+            int loaded = AppDomain.CurrentDomain.GetAssemblies().Length;
+            for (int i = 0; i < 30; i++)
+                x.FromXElement<Part>("Part");
+            Assert.True(AppDomain.CurrentDomain.GetAssemblies().Length < loaded + 10);
         }
 
         [Fact]

@@ -42,6 +42,10 @@ namespace JetAdvice.Tests.Tools
             Assert.Equal("color:blue;width:1px", div.Attributes["style"]);
             style.Remove("width");
             Assert.Equal("color:blue", style.Get());
+
+            div.Attributes["style"] = "background: url(http://127.0.0.1/a.png); color:red";
+            style.Add("color", "blue");
+            Assert.Equal("background:url(http://127.0.0.1/a.png);color:blue", style.Get());
         }
 
         [Fact]
@@ -76,11 +80,11 @@ namespace JetAdvice.Tests.Tools
         }
 
         [Fact]
-        public void ClientIpFromForwardedForElseRemoteAddress() => InOwnDomain(ClientIpFromForwardedForElseRemoteAddressBody);
+        public void ClientIpIsTheRemoteAddressNotTheForwardedFor() => InOwnDomain(ClientIpIsTheRemoteAddressNotTheForwardedForBody);
 
-        static void ClientIpFromForwardedForElseRemoteAddressBody()
+        static void ClientIpIsTheRemoteAddressNotTheForwardedForBody()
         {
-            Assert.Equal("127.0.0.9", Request("127.0.0.5", "X-Forwarded-For", " 127.0.0.9 , 127.0.0.8").ClientIPString());
+            Assert.Equal("127.0.0.5", Request("127.0.0.5", "X-Forwarded-For", " 127.0.0.9 , 127.0.0.8").ClientIPString());
             Assert.Equal(System.Net.IPAddress.Parse("127.0.0.5"), Request("127.0.0.5").ClientIPAddress());
         }
 

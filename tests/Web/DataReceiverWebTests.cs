@@ -172,5 +172,28 @@ namespace JetAdvice.Tests.Web
 				File.Delete(settingsFile);
 			}
 		}
+
+		[Fact]
+		public void LogMessage_to_a_malformed_server_address_fails_instead_of_retrying_at_once_forever()
+		{
+			string settingsFile = Path.GetTempFileName();
+			try
+			{
+				using (DataReceiverWeb bad = WebFixture.NewClient("http://[bad", settingsFile))
+				{
+					Exception error = null;
+					var call = new System.Threading.Thread(() => { try { bad.LogMessage(guid, "text"); } catch (Exception e) { error = e; } });
+					call.Start();
+					bool ended = call.Join(TimeSpan.FromSeconds(30));
+					if (!ended) call.Abort();
+					Assert.True(ended, "LogMessage kept retrying");
+					Assert.Equal(JetAdviceErrorCodes.Generic, Assert.IsType<JetAdviceException>(error).Error);
+				}
+			}
+			finally
+			{
+				File.Delete(settingsFile);
+			}
+		}
 	}
 }

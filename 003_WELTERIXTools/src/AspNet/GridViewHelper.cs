@@ -31,14 +31,13 @@ namespace WELTERIX.Tools.AspNet
         }
 
         /// <summary>
-        /// Compares with ==, which is reference equality for object, so boxed values equal in
-        /// content but not the same instance do not match.
+        /// Compares with object.Equals, so a boxed value matches a data key equal in content.
         /// </summary>
         public static int FindIndexByDataKey(this GridView gv, object key)
         {
             for (int i = 0; i < gv.DataKeys.Count; i = i + 1)
             {
-                if (gv.DataKeys[i].Value == key)
+                if (object.Equals(gv.DataKeys[i].Value, key))
                     return i;
             }
 

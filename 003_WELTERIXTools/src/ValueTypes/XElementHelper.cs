@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Xml.Linq;
 using System.Xml.Serialization;
@@ -8,6 +9,10 @@ namespace WELTERIX.Tools.ValueTypes
 {
     public static class XElementHelper
     {
+        // A serializer made with a root attribute builds a new assembly each time, so one is kept
+        // for each type and root name.
+        static readonly ConcurrentDictionary<Tuple<Type, string>, XmlSerializer> rootSerializers = new ConcurrentDictionary<Tuple<Type, string>, XmlSerializer>();
+
         public static string XmlSerializeObject<T>(this T toSerialize) 
         {
             // Uses the runtime type rather than T, so a derived object is serialized with all of
@@ -41,7 +46,7 @@ namespace WELTERIX.Tools.ValueTypes
                 root.ElementName = rootElementName;
                 // The root name must match the element's own name or Deserialize throws.
                 root.IsNullable = true;
-                var serializer = new XmlSerializer(typeof(T), root);
+                var serializer = rootSerializers.GetOrAdd(Tuple.Create(typeof(T), rootElementName), k => new XmlSerializer(typeof(T), root));
                 return (T)serializer.Deserialize(xElement.CreateReader());
             }
             catch (Exception e)

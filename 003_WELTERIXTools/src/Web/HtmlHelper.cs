@@ -138,16 +138,16 @@ namespace WELTERIX.Tools.Web
 
 				foreach (var kv in value.Split(new char[] { HTML_ATTRIBUTE_STYLE_SEPARATOR }, StringSplitOptions.RemoveEmptyEntries))
 				{
-					var kvValue = kv.Split(new char[] { HTML_ATTRIBUTE_STYLE_KEY_VALUE_SEPARATOR }, StringSplitOptions.RemoveEmptyEntries);
+					var kvValue = kv.Split(new char[] { HTML_ATTRIBUTE_STYLE_KEY_VALUE_SEPARATOR }, 2, StringSplitOptions.RemoveEmptyEntries);
 					if (kvValue.Length < 2) continue;
 
 					if (kvValue.Length == 2)
 					{
-						dict.Add(kvValue[0], kvValue[1]);
+						dict[kvValue[0].Trim()] = kvValue[1].Trim();
 					}
 					else if (kvValue.Length > 2)
 					{
-						dict.Add(kvValue[0], kvValue[1]);
+						dict[kvValue[0].Trim()] = kvValue[1].Trim();
 					}
 				}
 

@@ -14,7 +14,7 @@ namespace WELTERIX.Tools.Web
 
 		public static string ClientIPString(this HttpRequest request)
 		{
-			var ipAnon = request.ServerVariables["HTTP_X_FORWARDED_FOR"] ?? request.ServerVariables["REMOTE_ADDR"];
+			var ipAnon = request.ServerVariables["REMOTE_ADDR"];
 			return ipAnon.Split(new char[] { ',' })[0].Trim();
 		}
 
