@@ -13,7 +13,7 @@ repo=$PWD
 run=$(mkdir -p "${1:-/tmp/jetadvice-run}" && cd "${1:-/tmp/jetadvice-run}" && pwd)
 server_url=http://127.0.0.50:8080/service1.svc
 
-dotnet build -nologo -v q 005_DalleVoJetAdviceDataCollector/DalleVo.JetAdvice.DataCollector.csproj || exit 1
+dotnet build -nologo -v q DalleVo.JetAdvice.DataCollector/DalleVo.JetAdvice.DataCollector.csproj || exit 1
 dotnet build -nologo -v q stubs/Server/JetAdvice.ServerStub.csproj || exit 1
 
 pids=()
@@ -50,4 +50,4 @@ fi
 
 echo "Queue work: cp stubs/Requests/<file>.xml $run/server/inbox/  - replies: $run/server/outbox/ (server log: $run/server.log)"
 MONO_IOMAP=all MONO_EVENTLOG_TYPE="local:$run/eventlog" \
-  mono 005_DalleVoJetAdviceDataCollector/bin/Debug/net48/DalleVo.JetAdvice.DataCollector.exe "$settings"
+  mono DalleVo.JetAdvice.DataCollector/bin/Debug/net48/DalleVo.JetAdvice.DataCollector.exe "$settings"
