@@ -538,8 +538,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 				{
 					try
 					{
-						string ServerException = null;
-						ServerException = jaEndPoint.StartMe(accountName, IP, clientName, clientVersion);
+						string ServerException = jaEndPoint.StartMe(accountName, IP, clientName, clientVersion);
 						ErrorTest(ServerException);
 						return;
 					}
