@@ -126,7 +126,7 @@ namespace WELTERIX.JA.Logger
 
         static List<Entry> Added = new List<Entry>();
 
-        static Thread t;
+        static Thread writerThread;
         static volatile bool StopRequest = false;
 
         /// <summary>
@@ -226,9 +226,9 @@ namespace WELTERIX.JA.Logger
         /// </summary>
         static FileLoggerWriter()
         {
-            t = new Thread(Run);
-            t.IsBackground = true;
-            t.Start();
+            writerThread = new Thread(Run);
+            writerThread.IsBackground = true;
+            writerThread.Start();
         }
 
         /// <summary>
@@ -244,7 +244,7 @@ namespace WELTERIX.JA.Logger
         public static void Close()
         {
             StopRequest = true;
-            t.Join();
+            writerThread.Join();
             SaveEntries();
         }
     }
