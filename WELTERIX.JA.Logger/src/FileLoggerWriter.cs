@@ -171,7 +171,6 @@ namespace WELTERIX.JA.Logger
                 // same FinalFileName.
                 foreach (var group in current.GroupBy((p) => p.FinalFileName))
                 {
-                    var path = group.Key;
                     var evt = group.First();
 
                     var sb = new StringBuilder();
