@@ -29,15 +29,15 @@ namespace WELTERIX.Tools.ValueTypes
         public static string UnescapeString(this string str)
         {
             var unescaped = Uri.UnescapeDataString(str);
-            string upsent;
+            string previous;
             // Unescapes repeatedly until the text stops changing, so "%2520" becomes "%20" and
             // then a space.
             do
             {
-                upsent = unescaped;
+                previous = unescaped;
                 unescaped = Uri.UnescapeDataString(unescaped);
             }
-            while (unescaped != upsent);
+            while (unescaped != previous);
             return unescaped;
         }
     }
