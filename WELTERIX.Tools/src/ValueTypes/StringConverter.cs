@@ -11,7 +11,7 @@ namespace WELTERIX.Tools.ValueTypes
         /// </summary>
         public static string LetterCharsOnly(string str)
         {
-            return str = new string(str.ToCharArray() 
+            return new string(str.ToCharArray() 
                                        .Where(x => Char.IsLetter(x) || Char.IsWhiteSpace(x))
                                        .ToArray());
         }
