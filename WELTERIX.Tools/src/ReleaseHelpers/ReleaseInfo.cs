@@ -48,14 +48,13 @@ namespace WELTERIX.Tools.ReleaseHelpers
           var assemblyVersion = new Version(FileVersionInfo.GetVersionInfo(Assembly.Location).FileVersion);
           var fi = new FileInfo(Assembly.Location);
           DateTime lwt = fi.LastWriteTime;
-          DateTime dt2 = lwt;
           // The file version keeps only its major and minor parts; build and revision are rebuilt
           // from the last write time using the same day and two-second scheme.
           var version_string = new Version(assemblyVersion.Major,
                                                                       assemblyVersion.Minor,
                                                                       (lwt - new DateTime(2000, 1, 1)).Days,
-                                                                      (int)new System.TimeSpan(dt2.Hour, dt2.Minute, dt2.Second).TotalSeconds / 2).ToString();
-          ReleasedDate = dt2;
+                                                                      (int)new System.TimeSpan(lwt.Hour, lwt.Minute, lwt.Second).TotalSeconds / 2).ToString();
+          ReleasedDate = lwt;
           Version = version_string;
           break;
         default:
