@@ -270,7 +270,7 @@ namespace DalleVo.Net
             System.Text.StringBuilder s = new System.Text.StringBuilder();
             s.Append(this[0].ToString());
             s.Append("-");
-            s.Append(this[(UInt32)(this.Count - 1)].ToString());
+            s.Append(this[this.Count - 1].ToString());
             return s.ToString();
         }
 
