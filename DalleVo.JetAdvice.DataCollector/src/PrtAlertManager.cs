@@ -39,10 +39,10 @@ namespace DalleVo.JetAdvice.DataCollector
 			// element 5 the row index, so at least six dot-separated parts are required or the
 			// indexing throws.
 			string[] splitoid = Oid.Split('.');
-			int TxID = 3;
-			int AlertIndexID = 5;
-			int PrtAlertID = Int32.Parse(splitoid[TxID]);
-			int AlertIndex = Int32.Parse(splitoid[AlertIndexID]);
+			int ColumnPart = 3;
+			int IndexPart = 5;
+			int PrtAlertID = Int32.Parse(splitoid[ColumnPart]);
+			int AlertIndex = Int32.Parse(splitoid[IndexPart]);
 
 			// SingleOrDefault relies on indexes being unique in the list; a duplicate would throw
 			// here.
