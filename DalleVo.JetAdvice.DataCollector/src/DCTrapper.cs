@@ -36,7 +36,7 @@ namespace DalleVo.JetAdvice.DataCollector
         {
             TrapReply trapReply = null;
             DateTime timeToSend = DateTime.Now;
-            using (session = new Session(1, true))
+            using (session = new Session(DefaultMSekPerPacket, true))
             {
                 session.TrapPort = TrapPort;
                 session.TrapsEnabled = true;
