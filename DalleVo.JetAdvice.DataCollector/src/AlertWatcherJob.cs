@@ -218,8 +218,7 @@ namespace DalleVo.JetAdvice.DataCollector
 
 				if (pendingReports.Count > 0)
 				{
-					WatchJobResult report = null;
-					report = new WatchJobResult(Key);
+					WatchJobResult report = new WatchJobResult(Key);
 					report.DeviceStatus = WatchDeviceStatus.Value.Online;
 					report.FullReport = false;
 					report.OidReplies = new List<WatchOidReply>();
