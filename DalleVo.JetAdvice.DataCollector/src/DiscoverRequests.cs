@@ -12,7 +12,7 @@ namespace DalleVo.JetAdvice.DataCollector
     class OidsRequest
     {
     }
-    class TimingRequesr
+    class TimingRequest
     {
     }
     /// <summary>
