@@ -171,7 +171,7 @@ namespace DalleVo.Snmp
 					{
 						// Error 10060 is the receive timeout, which is expected every idle second
 						// and not printed.
-						if (e.ErrorCode != 10060)
+						if (e.ErrorCode != (int)SocketError.TimedOut)
 							Console.WriteLine(e.Message);
 					}
 					catch (Exception e)

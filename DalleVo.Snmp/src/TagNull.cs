@@ -8,7 +8,7 @@ namespace DalleVo.Snmp
   /// </summary>
   public class TagNull : Tag
     {
-    public TagNull() : base(5)
+    public TagNull() : base(TAG_NULL)
       {
       }
 

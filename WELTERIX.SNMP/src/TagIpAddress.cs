@@ -11,7 +11,7 @@ namespace WELTERIX.SNMP
     {
     byte[] value=new byte[4];
     
-    public TagIpAddress(string address) : base(64)
+    public TagIpAddress(string address) : base(TAG_IPADDR)
       {
       // Needs at least four dot-separated parts, each 0 to 255; fewer parts or a larger number
       // throws, and extra parts are ignored.
