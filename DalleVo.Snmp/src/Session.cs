@@ -131,7 +131,7 @@ namespace DalleVo.Snmp
 				s.ReceiveTimeout = 1000;
 
 				server = new IPEndPoint(IPAddress.Any, TrapPort);
-				ep = (EndPoint)server;
+				ep = server;
 
 				// Binding is retried every second until it succeeds or the loop is stopped, so a
 				// busy trap port does not end the thread.
@@ -268,7 +268,7 @@ namespace DalleVo.Snmp
 				{
 					// Setup the endpoint that receives the sender's address
 					local = new IPEndPoint(IPAddress.Any, 0);
-					ep = (EndPoint)local;
+					ep = local;
 
 					// A new buffer per packet, because each Reply is queued and kept.
 					Packet = new byte[1024];
