@@ -169,8 +169,7 @@ internet.private.enterprises.18334        #  Konica
                 // prefix "1.3.6.1.4.1." has six components. For example, "1.3.6.1.4.1.641.2" gives
                 // 641. Input equal to the bare prefix with nothing after it throws from the index,
                 // and a non-numeric component throws from int.Parse.
-                int no = int.Parse(ar[6]);
-                return no;
+                return int.Parse(ar[6]);
             }
             return 0;
         }
