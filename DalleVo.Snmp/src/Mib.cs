@@ -816,10 +816,10 @@ internet.private.enterprises.18334        #  Konica
             }
 
             /// <summary>
-            /// Despite the name, this only looks up a child by Name with a linear scan and never
+            /// Looks up a child by Name with a linear scan and never
             /// creates anything. It returns null when there is no match.
             /// </summary>
-            public OidNode Build(string name)
+            public OidNode Find(string name)
             {
                 if (SubNodes == null)
                 {
@@ -1045,7 +1045,7 @@ internet.private.enterprises.18334        #  Konica
                     }
                     else
                     {
-                        OidNode rn = parent.Build(p);
+                        OidNode rn = parent.Find(p);
                         if (rn == null)
                         {
                             throw new Exception("Unknown Name:" + p);
@@ -1103,7 +1103,7 @@ internet.private.enterprises.18334        #  Konica
                     }
                     else
                     {
-                        OidNode rn = parent.Build(p);
+                        OidNode rn = parent.Find(p);
                         if (rn == null)
                         {
                             return null;
