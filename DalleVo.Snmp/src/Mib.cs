@@ -731,21 +731,21 @@ internet.private.enterprises.18334        #  Konica
         {
             Dictionary<int, OidNode> dx = new Dictionary<int, OidNode>();
 
-            DataColumn collid = null;
-            DataColumn colf = null;
+            DataColumn colOidStr = null;
+            DataColumn colOidNameStr = null;
 
             if (dt.Columns.Contains(F_OIDSTR))
             {
-                collid = dt.Columns[F_OIDSTR];
+                colOidStr = dt.Columns[F_OIDSTR];
             }
             if (dt.Columns.Contains(F_OIDNAMESTR))
             {
-                colf = dt.Columns[F_OIDNAMESTR];
+                colOidNameStr = dt.Columns[F_OIDNAMESTR];
             }
 
             foreach (DataRow dr in dt.Rows)
             {
-                int OIdID = (int)dr[F_OIDID];
+                int OidID = (int)dr[F_OIDID];
                 int ParentID = (int)dr[F_PARENTID];
                 int No = (int)dr[F_NO];
                 string Name = null;
@@ -761,9 +761,9 @@ internet.private.enterprises.18334        #  Konica
                     pn = root;
                 }
                 OidNode pp = pn.Build(No);
-                pp.ID = OIdID;
+                pp.ID = OidID;
                 pp.Name = Name;
-                if (collid != null)
+                if (colOidStr != null)
                 {
                     string v = (string)dr[F_OIDSTR];
                     string v2 = pp.ToOidStr();
@@ -772,7 +772,7 @@ internet.private.enterprises.18334        #  Konica
                         v2 = null;
                     }
                 }
-                if (colf != null)
+                if (colOidNameStr != null)
                 {
                     string v = (string)dr[F_OIDNAMESTR];
                     string v3 = pp.ToOidNameStr();
@@ -781,7 +781,7 @@ internet.private.enterprises.18334        #  Konica
                         v3 = null;
                     }
                 }
-                dx.Add(OIdID, pp);
+                dx.Add(OidID, pp);
             }
         }
 
