@@ -162,7 +162,7 @@ namespace DalleVo.JetAdvice.DataCollector
             if (s == null)
                 return;
             lock (requests) { requests[job] = message.Pdu.RequestId; }
-            s.SendTo(Address, message.Decode());
+            s.SendTo(Address, message.Encode());
         }
 
         /// <summary>

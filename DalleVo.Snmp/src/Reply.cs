@@ -36,7 +36,7 @@ namespace DalleVo.Snmp
             {
                 if (message == null)
                 {
-                    message = SnmpMessage.Encode(this.Packet, this.resolver, this.UseHpEncoding);
+                    message = SnmpMessage.Decode(this.Packet, this.resolver, this.UseHpEncoding);
                 }
                 return message;
             }

@@ -373,7 +373,7 @@ namespace DalleVo.Snmp
 		{
 			TagOid oid2Search = new TagOid(oid, Resolver);             // add OID tag and insert OID
 			SnmpMessage SnmpMsg = SnmpMessage.Get(oid2Search, community, resolver);
-			return SnmpMsg.Decode();                // make the packet
+			return SnmpMsg.Encode();                // make the packet
 		}
 
 		// This transmits the a Get the oid passed in, using the IP address passed in.
@@ -449,7 +449,7 @@ namespace DalleVo.Snmp
 				foreach (string s in oids)
 					oid2Search.Add(new TagOid(s, Resolver));
 				SnmpMessage SnmpMsg = SnmpMessage.Get(oid2Search, readPassword, resolver);
-				Packet = SnmpMsg.Decode();                // make the packet
+				Packet = SnmpMsg.Encode();                // make the packet
 				getCacheList.Add(oids, Packet);
 			}
 			else
@@ -466,7 +466,7 @@ namespace DalleVo.Snmp
 			{
 				TagOid oid2Search = new TagOid(oid, Resolver);             // add OID tag and insert OID
 				SnmpMessage SnmpMsg = SnmpMessage.GetNext(oid2Search, community, resolver);
-				Packet = SnmpMsg.Decode();                // make the packet
+				Packet = SnmpMsg.Encode();                // make the packet
 				if (AddCache)
 					getNextCache.Add(community + " " + oid, Packet);
 			}
@@ -491,7 +491,7 @@ namespace DalleVo.Snmp
 				foreach (string s in oids)
 					oid2Search.Add(new TagOid(s, Resolver));
 				SnmpMessage SnmpMsg = SnmpMessage.GetNext(oid2Search, readPassword, resolver);
-				Packet = SnmpMsg.Decode();                // make the packet
+				Packet = SnmpMsg.Encode();                // make the packet
 				if (AddCache)
 					getNextCacheList.Add(oids, Packet);
 			}
@@ -507,7 +507,7 @@ namespace DalleVo.Snmp
 			byte[] Packet = null;
 
 			SnmpMessage SnmpMsg = SnmpMessage.Set(binds, community);
-			Packet = SnmpMsg.Decode();                // make the packet
+			Packet = SnmpMsg.Encode();                // make the packet
 
 			SendTo(Address, Packet);
 		}
@@ -518,7 +518,7 @@ namespace DalleVo.Snmp
 			byte[] Packet = null;
 
 			SnmpMessage SnmpMsg = SnmpMessage.Get(binds, community);
-			Packet = SnmpMsg.Decode();                // make the packet
+			Packet = SnmpMsg.Encode();                // make the packet
 
 			SendTo(Address, Packet);
 		}
@@ -530,7 +530,7 @@ namespace DalleVo.Snmp
 			TagOid toid = new TagOid(oid, Resolver);
 			TagInteger vint = new TagInteger(value);
 			SnmpMessage SnmpMsg = SnmpMessage.Set(toid, vint, community);
-			Packet = SnmpMsg.Decode();                // make the packet
+			Packet = SnmpMsg.Encode();                // make the packet
 
 			SendTo(Address, Packet);
 		}
@@ -541,7 +541,7 @@ namespace DalleVo.Snmp
 			TagOid toid = new TagOid(oid, Resolver);
 			TagIpAddress vip = new TagIpAddress(value);
 			SnmpMessage SnmpMsg = SnmpMessage.Set(toid, vip, community);
-			Packet = SnmpMsg.Decode();                // make the packet
+			Packet = SnmpMsg.Encode();                // make the packet
 
 			SendTo(Address, Packet);
 		}
@@ -552,7 +552,7 @@ namespace DalleVo.Snmp
 			TagOid toid = new TagOid(oid, Resolver);
 			TagString vstr = new TagString(value, true);
 			SnmpMessage SnmpMsg = SnmpMessage.Set(toid, vstr, community);
-			Packet = SnmpMsg.Decode();                // make the packet
+			Packet = SnmpMsg.Encode();                // make the packet
 
 			SendTo(Address, Packet);
 		}

@@ -5,7 +5,7 @@ namespace DalleVo.Snmp
 {
 	/// <summary>
 	/// An SNMP v1 message: SEQUENCE { version 0, community, PDU or Trap-PDU }.
-	/// Decode builds the packet bytes to send; Encode parses a received packet.
+	/// Encode builds the packet bytes to send; Decode parses a received packet.
 	/// </summary>
 	public class SnmpMessage
 	{
@@ -77,7 +77,7 @@ namespace DalleVo.Snmp
 		/// Parses a received packet; bytes after the message (the rest of a receive buffer) are
 		/// ignored. A packet that is not a v1 message throws FormatException.
 		/// </summary>
-		public static SnmpMessage Encode(byte[] packet, IMibNameResolver resolver, bool useHpEncoding)
+		public static SnmpMessage Decode(byte[] packet, IMibNameResolver resolver, bool useHpEncoding)
 		{
 			if (packet.Length == 0 || packet[0] != Tag.TAG_SEQUENCE)
 				throw new FormatException("Not an SNMP message");
@@ -95,7 +95,7 @@ namespace DalleVo.Snmp
 		}
 
 		// The packet: ToBytes gives one char a byte.
-		public byte[] Decode()
+		public byte[] Encode()
 		{
 			Tag body = pdu != null ? (Tag)pdu : trap;
 			string bytes = new TagSequence(new List<Tag> { version, community, body }).ToBytes();

@@ -13,8 +13,8 @@ namespace JetAdvice.Tests.Snmp
         // a Set message carrying the value, as sent, then parsed back as a received packet
         static Tag RoundTrip(Tag value, bool useHpEncoding = true)
         {
-            byte[] packet = SnmpMessage.Set(new TagOid("1.3.6.1.2.1.1.7.0"), value, "public").Decode();
-            SnmpMessage m = SnmpMessage.Encode(packet, null, useHpEncoding);
+            byte[] packet = SnmpMessage.Set(new TagOid("1.3.6.1.2.1.1.7.0"), value, "public").Encode();
+            SnmpMessage m = SnmpMessage.Decode(packet, null, useHpEncoding);
             Assert.Equal("public", m.Community.ToString());
             Assert.Equal("1.3.6.1.2.1.1.7.0", m.Pdu.VarBinds[0].Id.ToString());
             return m.Pdu.VarBinds[0].Value;
@@ -82,10 +82,10 @@ namespace JetAdvice.Tests.Snmp
         [Fact]
         public void LengthPastThePacketThrowsFormatException()
         {
-            byte[] packet = SnmpMessage.Get(new TagOid("1.3.6.1.2.1.1.1.0"), "public", null).Decode();
+            byte[] packet = SnmpMessage.Get(new TagOid("1.3.6.1.2.1.1.1.0"), "public", null).Encode();
             byte[] cut = packet.Take(packet.Length - 1).ToArray();
-            Assert.Throws<FormatException>(() => SnmpMessage.Encode(cut, null, true));
-            Assert.Throws<FormatException>(() => SnmpMessage.Encode(new byte[] { 0x30, 0x85, 0, 0, 0, 0, 9 }, null, true));
+            Assert.Throws<FormatException>(() => SnmpMessage.Decode(cut, null, true));
+            Assert.Throws<FormatException>(() => SnmpMessage.Decode(new byte[] { 0x30, 0x85, 0, 0, 0, 0, 9 }, null, true));
             var reply = new Reply(new IPEndPoint(IPAddress.Loopback, 161), cut, null, true);
             Assert.False(reply.Valid());
             Assert.Equal(1, reply.error());
