@@ -325,7 +325,6 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 			#endregion
 
 			string s;
-			string curepid;
 			List<string> Servernames = new List<string>();
 
 			// Up to three endpoints are tried in the order ServerURL1, ServerURL2, ServerURL3.
@@ -337,14 +336,13 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 			s = settings.GetValue("ServerURL3", "");
 			if (!string.IsNullOrEmpty(s)) Servernames.Add(s);
 
-			foreach (string _server in Servernames)
+			foreach (string serverUrl in Servernames)
 			{
 				try
 				{
-					curepid = _server;
-					LogInformation("Using EndPoint:" + curepid);
+					LogInformation("Using EndPoint:" + serverUrl);
 
-					_jaEndPoint = new Service1Client("WSHttpBinding_IService1", curepid);
+					_jaEndPoint = new Service1Client("WSHttpBinding_IService1", serverUrl);
 					_jaEndPoint.InnerChannel.Opened += new EventHandler(InnerChannel_Opened);
 					_jaEndPoint.InnerChannel.Closed += new EventHandler(InnerChannel_Closed);
 
