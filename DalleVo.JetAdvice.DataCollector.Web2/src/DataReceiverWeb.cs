@@ -578,7 +578,7 @@ namespace DalleVo.JetAdvice.DataCollector.Web2
 
 		public void AddRanges3(string clientGUID, bool Exclude, string ranges, out string result, string rangeName)
 		{
-			using (new ProcTimer("AddRanges2", this))
+			using (new ProcTimer("AddRanges3", this))
 			{
 				result = ranges;
 				string ServerException = jaEndPoint.AddRanges3(clientGUID, Exclude, ranges, rangeName, out result);
